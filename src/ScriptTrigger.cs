@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ScriptTrigger : MonoBehaviour
+{
+    public int scriptTriggerNumber;
+    public GameObject doorToLock;
+}
