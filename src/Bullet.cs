@@ -362,8 +362,8 @@ public class Bullet : MonoBehaviour
             Instantiate(explosionVFX, transform.position, transform.rotation);
             // Every hazard piece shares this single random rotation.
             Quaternion rot = Quaternion.Euler(0f, 0f, Random.Range(0, 360));
-            for (int i = 1; i < hazards.Length;i++) {
-                Instantiate(bulletVFX, transform.position, rot);
+            for (int i = 0; i < hazards.Length;i++) {
+                Instantiate(hazards[i], transform.position, rot);
             }
         }
         if (bulletType == BulletType.flameBullet) {

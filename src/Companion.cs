@@ -364,7 +364,7 @@ public class Companion : MonoBehaviour
 
             // While compInvincible is set, no damage is taken, but the shot is still destroyed and
             // knockback still applies.
-            if (bullet.bulletType == Bullet.BulletType.pistolBullet) //dla zwykłej pistoletowej kuli
+            if (bullet.bulletType == Bullet.BulletType.bullet) //dla zwykłej pistoletowej kuli
             {
                 if (compInvincible == false)
                 {

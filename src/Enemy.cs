@@ -624,7 +624,7 @@ public class Enemy : MonoBehaviour
             Bullet bullet;
             bullet = other.gameObject.GetComponent<Bullet>();
 
-            if (bullet.bulletType == Bullet.BulletType.playerBullet || bullet.bulletType == Bullet.BulletType.sinBullet || bullet.bulletType == Bullet.BulletType.shotgunBullet)
+            if (bullet.bulletType == Bullet.BulletType.bullet || bullet.bulletType == Bullet.BulletType.sinBullet || bullet.bulletType == Bullet.BulletType.shotgunBullet)
             {
                 if (invincible == false)
                 {

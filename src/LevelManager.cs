@@ -681,13 +681,13 @@ public class LevelManager : MonoBehaviour
             healthText.color = new Color32(191, 214, 110, 213);
 
         // With a companion controller, the minimap hides if the player or an active companion is
-        // near an enemy. The gun shop button is hidden only when weaponry is off.
+        // near an enemy. The gun shop button hides and shows only while weaponry is on.
         if (companionAttackController != null)
         {
             if (attackController.IsEnemyAround || (companionAttackController.gameObject.activeSelf && companionAttackController.IsEnemyAround)) // if player is around the enemy - Hide the minimap
             {
                 minimap.Play("MinimapClose");
-                if (!GlobalControl.control.weaponryOn)
+                if (GlobalControl.control.weaponryOn)
                 {
                     gunShopAnim.Play("GunShopButtonHide");
                 }

@@ -118,7 +118,7 @@ public class PlayerController : MonoBehaviour {
 		// The hit sound is skipped while the previous one is still playing, so rapid hits don't
 		// stack audio.
 		if (!SoundManager.instance.playerEfxSource2.isPlaying)
-			SoundManager.instance.RandomizePlayerSfx (playerHitSound);
+			SoundManager.instance.RandomizePlayerSfx2 (playerHitSound);
 
 
 		// Both branches subtract the full damage, so health can go to zero or below and the text
@@ -186,7 +186,7 @@ public class PlayerController : MonoBehaviour {
 		{
 			Bullet bullet = other.gameObject.GetComponent<Bullet>();
 			//base enemy bullet
-			if (bullet.bulletType == Bullet.BulletType.enemyBullet)
+			if (bullet.bulletType == Bullet.BulletType.bullet)
 			{
 				if (!GlobalControl.control.playerInvincibleOn) {
 

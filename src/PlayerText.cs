@@ -95,7 +95,7 @@ public class PlayerText : MonoBehaviour
 			scriptPhrase = false;
 			gunPhrase = false;
         }
-        if (!attackController.IsEnemyAround || !final)
+        if (!attackController.IsEnemyAround || final)
         {
             // The three flags guard against rebuilding a schedule that is already active. Without
             // them InvokeRepeating would restart on every frame, and the first call, 9 s away,

@@ -56,7 +56,7 @@ public class Shield : MonoBehaviour
         if (other.tag == "Bullet")
         {
             Bullet enemyBullet = other.gameObject.GetComponent<Bullet>();
-            if (enemyBullet.bulletType == Bullet.BulletType.basicBullet || enemyBullet.bulletType == Bullet.BulletType.sinBullet ||
+            if (enemyBullet.bulletType == Bullet.BulletType.bullet || enemyBullet.bulletType == Bullet.BulletType.sinBullet ||
                 enemyBullet.bulletType == Bullet.BulletType.shotgunBullet)
             {
                 ShieldHit(enemyBullet.HitPoints);
@@ -99,7 +99,7 @@ public class Shield : MonoBehaviour
         if (other.tag == "EnemyBullet")
         {
             Bullet bullet = other.gameObject.GetComponent<Bullet>();
-            if (bullet.bulletType == Bullet.BulletType.basicBullet)
+            if (bullet.bulletType == Bullet.BulletType.bullet)
             {
                 ShieldHit(bullet.HitPoints);
                 GameObject hitPointObject = Instantiate(hitPoint, transform.position, transform.rotation);
