@@ -1,0 +1,21 @@
+// Stand-ins for the engine's pointer event data: where a finger is, as the host sets it.
+namespace UnityEngine.EventSystems
+{
+	public class BaseEventData
+	{
+		public BaseEventData(EventSystem eventSystem)
+		{
+		}
+	}
+
+	public class PointerEventData : BaseEventData
+	{
+		public Vector2 position { get; set; }
+		public Vector2 delta { get; set; }
+		public Vector2 pressPosition { get; set; }
+
+		public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+		{
+		}
+	}
+}

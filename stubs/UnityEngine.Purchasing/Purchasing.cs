@@ -1,0 +1,164 @@
+// Stand-in for the billing plug-in: its types and UnityPurchasing, which hands the listener the stand-in store.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Purchasing
+{
+	public enum ProductType
+	{
+		Consumable
+	}
+
+	public enum PurchaseProcessingResult
+	{
+		Complete
+	}
+
+	public enum PurchaseFailureReason
+	{
+		UserCancelled
+	}
+
+	public enum InitializationFailureReason
+	{
+	}
+
+	public interface IStoreListener
+	{
+		void OnInitialized(IStoreController controller, IExtensionProvider extensions);
+		void OnInitializeFailed(InitializationFailureReason error);
+		PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
+		void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason);
+	}
+
+	public interface IStoreController
+	{
+		ProductCollection products { get; }
+		void InitiatePurchase(Product product);
+	}
+
+	public interface IStoreExtension
+	{
+	}
+
+	public interface IExtensionProvider
+	{
+		T GetExtension<T>() where T : IStoreExtension;
+	}
+
+	public interface IAppleExtensions : IStoreExtension
+	{
+		void RestoreTransactions(Action<bool> callback);
+	}
+
+	public class ProductDefinition
+	{
+		public string id { get; private set; }
+		public string storeSpecificId { get; private set; }
+		public ProductType type { get; private set; }
+
+		internal ProductDefinition(string id, ProductType type)
+		{
+			this.id = id;
+			storeSpecificId = id;
+			this.type = type;
+		}
+	}
+
+	public class ProductMetadata
+	{
+		public string localizedPriceString { get; private set; }
+
+		internal ProductMetadata(string localizedPriceString)
+		{
+			this.localizedPriceString = localizedPriceString;
+		}
+	}
+
+	public class Product
+	{
+		public ProductDefinition definition { get; private set; }
+		public ProductMetadata metadata { get; private set; }
+		public bool availableToPurchase { get { return true; } }
+
+		internal Product(ProductDefinition definition, ProductMetadata metadata)
+		{
+			this.definition = definition;
+			this.metadata = metadata;
+		}
+	}
+
+	public class ProductCollection
+	{
+		readonly List<Product> all = new List<Product>();
+
+		internal void Add(Product product)
+		{
+			all.Add(product);
+		}
+
+		// Null when the store has no product of that id.
+		public Product WithID(string id)
+		{
+			return all.Find(p => p.definition.id == id);
+		}
+	}
+
+	public class PurchaseEventArgs
+	{
+		public Product purchasedProduct { get; private set; }
+
+		internal PurchaseEventArgs(Product purchasedProduct)
+		{
+			this.purchasedProduct = purchasedProduct;
+		}
+	}
+
+	public interface IPurchasingModule
+	{
+	}
+
+	public class StandardPurchasingModule : IPurchasingModule
+	{
+		StandardPurchasingModule()
+		{
+		}
+
+		public static StandardPurchasingModule Instance()
+		{
+			return new StandardPurchasingModule();
+		}
+	}
+
+	public class ConfigurationBuilder
+	{
+		internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
+
+		ConfigurationBuilder()
+		{
+		}
+
+		public static ConfigurationBuilder Instance(IPurchasingModule first)
+		{
+			return new ConfigurationBuilder();
+		}
+
+		public ConfigurationBuilder AddProduct(string id, ProductType type)
+		{
+			products.Add(new ProductDefinition(id, type));
+			return this;
+		}
+	}
+
+	public static class UnityPurchasing
+	{
+		// Answers at once: every product loads with the store's price.
+		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
+		{
+			var store = new FakeStore.Store(listener);
+			foreach (ProductDefinition definition in builder.products)
+				store.products.Add(new Product(definition, new ProductMetadata(FakeStore.Price)));
+			listener.OnInitialized(store, store);
+		}
+	}
+}

@@ -1,0 +1,29 @@
+// Stand-in for the engine's AudioSource: silent; it counts as playing from Play until its clip's length has passed on Time.time, or Stop.
+namespace UnityEngine
+{
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float pitch = 1f;
+
+		// What is playing and since when; a copy made by Instantiate starts silent.
+		[System.NonSerialized] AudioClip playing;
+		[System.NonSerialized] float startTime;
+
+		public bool isPlaying
+		{
+			get { return playing != null && Time.time < startTime + playing.length; }
+		}
+
+		public void Play()
+		{
+			playing = clip;
+			startTime = Time.time;
+		}
+
+		public void Stop()
+		{
+			playing = null;
+		}
+	}
+}

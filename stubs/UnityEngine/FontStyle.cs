@@ -1,0 +1,8 @@
+// Stand-in for the engine's FontStyle.
+namespace UnityEngine
+{
+	public enum FontStyle
+	{
+		Normal
+	}
+}

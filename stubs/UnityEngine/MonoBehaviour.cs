@@ -1,0 +1,121 @@
+// Stand-in for UnityEngine's MonoBehaviour and coroutine types (the engine can't be had here).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			if (routine == null || go == null || !Engine.IsLive(go) || !go.activeInHierarchy) return null;
+			var co = new Coroutine(this, routine);
+			Engine.coroutines.Add(co);
+			co.Advance();
+			return co;
+		}
+
+		public Coroutine StartCoroutine(string methodName)
+		{
+			MethodInfo m = Engine.FindMethod(GetType(), methodName, 0);
+			return m == null ? null : StartCoroutine(m.Invoke(this, null) as IEnumerator);
+		}
+
+		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
+
+		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		{
+			Engine.invokes.Add(new Engine.PendingInvoke { owner = this, method = methodName, due = Time.timeD + time, rate = repeatRate });
+		}
+
+		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == (object)this); }
+
+		public static void print(object message) { Debug.Log(message); }
+	}
+
+	public class YieldInstruction { }
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float seconds;
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		enum Wait { Frame, Seconds, EndOfFrame, Routine }
+
+		internal readonly MonoBehaviour owner;
+		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		Wait wait;
+		int yieldFrame;
+		double until;
+		Coroutine other;
+		internal bool done;
+
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+		{
+			this.owner = owner;
+			stack.Push(routine);
+		}
+
+		internal bool Ready(bool endOfFrame)
+		{
+			if (done) return false;
+			switch (wait)
+			{
+				case Wait.EndOfFrame: return endOfFrame;
+				case Wait.Seconds: return !endOfFrame && Time.frameCount > yieldFrame && Time.timeD >= until - 1e-6;
+				case Wait.Routine: return !endOfFrame && other.done;
+				default: return !endOfFrame && Time.frameCount > yieldFrame;
+			}
+		}
+
+		// runs the routine until its next yield
+		internal void Advance()
+		{
+			while (stack.Count > 0 && !done)
+			{
+				IEnumerator top = stack.Peek();
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e)
+				{
+					Engine.LogException(e);
+					break;
+				}
+				if (done) return;
+				if (!more)
+				{
+					stack.Pop();
+					continue;
+				}
+				yieldFrame = Time.frameCount;
+				object y = top.Current;
+				if (y is IEnumerator nested)
+				{
+					stack.Push(nested);
+					continue;
+				}
+				if (y is WaitForSeconds w)
+				{
+					wait = Wait.Seconds;
+					until = Time.timeD + w.seconds;
+				}
+				else if (y is WaitForEndOfFrame) wait = Wait.EndOfFrame;
+				else if (y is Coroutine c && !c.done)
+				{
+					wait = Wait.Routine;
+					other = c;
+				}
+				else wait = Wait.Frame;
+				return;
+			}
+			done = true;
+		}
+	}
+}
