@@ -1,4 +1,4 @@
-// Stand-in for the engine's AudioSource: silent; it counts as playing from Play until its clip's length has passed on Time.time, or Stop.
+// Stand-in for the engine's AudioSource: silent; it counts as playing from Play until its clip's length has passed in real time, or Stop.
 namespace UnityEngine
 {
 	public class AudioSource : Behaviour
@@ -8,17 +8,17 @@ namespace UnityEngine
 
 		// What is playing and since when; a copy made by Instantiate starts silent.
 		[System.NonSerialized] AudioClip playing;
-		[System.NonSerialized] float startTime;
+		[System.NonSerialized] double startTime;
 
 		public bool isPlaying
 		{
-			get { return playing != null && Time.time < startTime + playing.length; }
+			get { return playing != null && Time.realTimeD < startTime + playing.length; }
 		}
 
 		public void Play()
 		{
 			playing = clip;
-			startTime = Time.time;
+			startTime = Time.realTimeD;
 		}
 
 		public void Stop()

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal static double timeD, fixedTimeD, deltaD;
+		internal static double timeD, fixedTimeD, deltaD, realTimeD;
 		internal static bool inFixed;
 		static float scale = 1f;
 
@@ -23,11 +23,12 @@ namespace UnityEngine
 			frameCount++;
 			deltaD = dt * scale;
 			timeD += deltaD;
+			realTimeD += dt;
 		}
 
 		internal static void Reset()
 		{
-			timeD = fixedTimeD = deltaD = 0;
+			timeD = fixedTimeD = deltaD = realTimeD = 0;
 			inFixed = false;
 			scale = 1f;
 			frameCount = 0;
