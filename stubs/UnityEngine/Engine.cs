@@ -260,7 +260,8 @@ namespace UnityEngine
 
 		internal static void Awaken(Component c)
 		{
-			if (!c.awoken)
+			bool first = !c.awoken;
+			if (first)
 			{
 				c.awoken = true;
 				Call(c, "Awake");
@@ -270,6 +271,8 @@ namespace UnityEngine
 				c.enabledSent = true;
 				Call(c, "OnEnable");
 			}
+			// as the engine does, each script hears OnApplicationPause(false) once, after its Awake
+			if (first && Object.IsAlive(c)) Call(c, "OnApplicationPause", false);
 		}
 
 		internal static void Deactivate(GameObject go)
