@@ -28,7 +28,17 @@ namespace UnityEngine
 
 		static Dictionary<(int, int), (Collider2D a, Collider2D b)> contacts = new Dictionary<(int, int), (Collider2D, Collider2D)>();
 
-		internal static void Reset() { contacts.Clear(); }
+		// the layer collision matrix: pairs of layers whose colliders never touch
+		static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+
+		internal static void Reset() { contacts.Clear(); ignoredLayers.Clear(); }
+
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			var key = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
+			if (ignore) ignoredLayers.Add(key);
+			else ignoredLayers.Remove(key);
+		}
 
 		static List<Shape> Shapes(int layerMask)
 		{
@@ -127,7 +137,8 @@ namespace UnityEngine
 				{
 					Shape a = shapes[i], b = shapes[j];
 					if (!(a.collider.isTrigger || b.collider.isTrigger) || (a.body == null && b.body == null) || (object)a.body == b.body) continue;
-					if (!Overlap(a, b)) continue;
+					int la = a.collider.gameObject.layer, lb = b.collider.gameObject.layer;
+					if (ignoredLayers.Contains((Math.Min(la, lb), Math.Max(la, lb))) || !Overlap(a, b)) continue;
 					if (a.collider.id > b.collider.id) { Shape x = a; a = b; b = x; }
 					now[(a.collider.id, b.collider.id)] = (a.collider, b.collider);
 				}
