@@ -1,0 +1,171 @@
+using Localization;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Issue 3: the game's own classes (Locale, AttackController, InventoryManager, LeftJoystick, Boss)
+// at work through the first commit's scripts in the host's scenes.
+public class MissingClassTests : GameTest
+{
+	static void Place(string name, float x, float y)
+	{
+		GameObject.Find(name).transform.position = new Vector3(x, y, 0f);
+	}
+
+	static InventoryManager Inventory
+	{
+		get { return Find<InventoryManager>("AttackController"); }
+	}
+
+	[Fact]
+	public void SetGameHardcoreShowsTheEnglishHardcoreLabel()
+	{
+		Load("MainMenu");
+		Run("send Options SetGameHardcore", "frames 1");
+
+		Assert.Equal("Hardcore", Find<Text>("DifficultyLabel").text);
+		Assert.Equal(3, PlayerPrefs.GetInt("difficulty"));
+	}
+
+	// A language without a strings file gets English; the choice is kept as the player's language.
+	[Fact]
+	public void SetCurrentLanguageRefreshesAnActiveLocalizeText()
+	{
+		Load("MainMenu");
+		var label = Find<Text>("NewGameLabel");
+		label.text = "stale";
+
+		LocalizeBase.SetCurrentLanguage(SystemLanguage.French);
+
+		Assert.Equal("New game", label.text);
+		Assert.Equal("English", Locale.CurrentLanguage);
+		Assert.Equal(SystemLanguage.French, Locale.PlayerLanguage);
+	}
+
+	[Theory]
+	[InlineData("WalkingEnemy", 5f, true, false)]
+	[InlineData("WalkingEnemy", 15f, false, false)]
+	[InlineData("BossSecurity", 5f, true, true)]
+	public void AttackControllerSeesEnemiesAndBossesOnlyWithinItsRadius(string enemy, float x, bool enemyAround, bool bossAround)
+	{
+		Load("Level3");
+		Place(enemy, x, 0f);
+		Run("frames 2");
+
+		var attack = Find<AttackController>("AttackController");
+		Assert.Equal(enemyAround, attack.IsEnemyAround);
+		Assert.Equal(bossAround, attack.isBossAround);
+	}
+
+	[Fact]
+	public void AttackControllerTurnsTheGunTowardTheNearestEnemy()
+	{
+		Load("Level3");
+		Place("WalkingEnemy", 0f, 5f);
+		Run("frames 30");
+
+		var attack = GameObject.Find("AttackController").transform;
+		Assert.True(attack.right.y > 0.99f, "gun points up at the enemy: " + attack.right);
+	}
+
+	// Pickups answer only once the game has run past frame 70 (IteractController's countdown).
+	[Fact]
+	public void AGunPickedUpIsPutInHandByTheInventory()
+	{
+		Load("Level3", 80);
+		Place("Player", 0f, -13f);
+		Run("frames 5", "press Iteract", "frames 30");
+
+		Assert.Equal(1, Inventory.activeGun);
+		Assert.True(Control.gunsAvailable[1]);
+		Assert.Equal(1, Control.activatedGun);
+		Assert.True(GameObject.Find("Shotgun").activeSelf);
+		Assert.Null(GameObject.Find("Pistol"));
+		Assert.Null(GameObject.Find("GunPickup"));
+	}
+
+	// The harmless mistake: a gun the player owns already stays on the ground, the gun in hand too.
+	[Fact]
+	public void AGunOwnedAlreadyIsNotPickedUp()
+	{
+		Load("Level3", 80);
+		Control.gunsAvailable[1] = true;
+		Place("Player", 0f, -13f);
+		Run("frames 5", "press Iteract", "frames 30");
+
+		Assert.Equal(0, Inventory.activeGun);
+		Assert.NotNull(GameObject.Find("GunPickup"));
+	}
+
+	[Fact]
+	public void AGunWornOutInFireHandsBackGunZero()
+	{
+		Load("MainMenu");
+		Control.activatedGun = 1;
+		Control.gunsAvailable[1] = true;
+		Load("Level3");
+		var shotgun = Find<Gun>("Shotgun");
+		Assert.Equal(1, Inventory.activeGun);
+		shotgun.gunDepreciation = shotgun.gunMaxDepreciation - 1;
+
+		Run("press Fire", "frames 2");
+
+		Assert.Equal(0, Inventory.activeGun);
+		Assert.False(Control.gunsAvailable[1]);
+		Assert.False(shotgun.gameObject.activeSelf);
+		Assert.True(GameObject.Find("Pistol").activeSelf);
+		Assert.Equal(0, shotgun.gunDepreciation);
+	}
+
+	// The finger's offset is clamped at the stick's edge: a long drag moves at the player's full speed.
+	[Fact]
+	public void ADragOnTheJoystickMovesThePlayerUntilTheFingerLifts()
+	{
+		Load("Level3");
+		Run("drag Joystick 776 140", "frames 30");
+		var body = Find<Rigidbody2D>("Player");
+		Assert.Equal(6f, body.velocity.x, 2);
+		Assert.True(body.transform.position.x > 5f, "moved right: " + body.transform.position);
+
+		Run("up Joystick", "frames 2");
+		Assert.Equal(Vector2.zero, body.velocity);
+	}
+
+	[Theory]
+	[InlineData(0, 300f)]
+	[InlineData(1, 176f)]
+	public void AnUnpinnedStickComesToTheFingerAPinnedOneStaysPut(int pin, float stickX)
+	{
+		Load("Level3");
+		PlayerPrefs.SetInt("pinJoystick", pin);
+		var stick = Find<LeftJoystick>("Joystick");
+		stick.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(300f, 140f) });
+
+		Assert.Equal(stickX, stick.transform.position.x);
+		Assert.True(stick.touched);
+	}
+
+	[Fact]
+	public void EnemyBossHealthBarShowsHealthOverBossMaxHealth()
+	{
+		Load("Level3");
+		Place("BossSecurity", 6f, 0f);
+		Find<Enemy>("BossSecurity").healthPoints = 900;
+		Run("frames 2");
+
+		Assert.Equal("900/1200", Find<Text>("BossHealthText").text);
+		Assert.Equal("BossHealthBarIn", Find<Animator>("EnemyBossHealthBar").currentState);
+	}
+
+	[Fact]
+	public void ALevelStartsWithTheSavedGunInHand()
+	{
+		Load("MainMenu");
+		Control.activatedGun = 2;
+		Load("Level3");
+
+		Assert.Equal(2, Inventory.activeGun);
+		Assert.True(GameObject.Find("LaserGun").activeSelf);
+		Assert.Null(GameObject.Find("Pistol"));
+	}
+}
