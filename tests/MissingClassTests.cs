@@ -115,6 +115,7 @@ public class MissingClassTests : GameTest
 		Assert.False(shotgun.gameObject.activeSelf);
 		Assert.True(GameObject.Find("Pistol").activeSelf);
 		Assert.Equal(0, shotgun.gunDepreciation);
+		Assert.Equal("Gun broken!", Find<TextMesh>("GunBrokeTextText").text);
 	}
 
 	// The finger's offset is clamped at the stick's edge: a long drag moves at the player's full speed.
