@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using Localization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -19,6 +21,10 @@ public abstract class GameTest : IDisposable
 		Console.SetOut(log);
 		Engine.Reset();
 		Scenes.Register();
+		// A fresh program: the store connection and the language flag are statics of the scripts.
+		foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+			typeof(Purchaser).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Locale.currentLanguageHasBeenSet = false;
 	}
 
 	protected string Log

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using Localization;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -9,14 +8,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-	public MenuTests()
-	{
-		// A fresh program: the store connection and the language flag are statics of the scripts.
-		foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
-			typeof(Purchaser).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		Locale.currentLanguageHasBeenSet = false;
-	}
-
 	static string State(string name)
 	{
 		return Find<Animator>(name).currentState;
