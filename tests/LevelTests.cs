@@ -307,15 +307,19 @@ public class LevelTests : GameTest
 		Assert.Contains(false, shown);
 	}
 
-	[Fact]
-	public void SkipButtonSitsOverAPlayerLineAndSkipHidesIt()
+	[Theory]
+	[InlineData("Player")]
+	[InlineData("ArbineText")]
+	public void SkipButtonSitsOverAPlayerOrCompanionLineAndSkipHidesIt(string speaker)
 	{
 		Load("Level3");
-		MeshRenderer line = Find<MeshRenderer>("Player");
+		MeshRenderer line = Find<MeshRenderer>(speaker);
+		if (speaker == "ArbineText")
+			Run("send ArbineText speakOnEvent Over here.", "frames 1");
 		for (int i = 0; i < 60 && !line.enabled; i++)
 			Run("frames 10");
 		Assert.True(line.enabled);
-		Vector3 anchor = GameObject.Find("Player").transform.GetChild(0).position;
+		Vector3 anchor = GameObject.Find(speaker).transform.GetChild(0).position;
 		Assert.Equal(Camera.main.WorldToScreenPoint(anchor), GameObject.Find("TextSkipButton").transform.position);
 
 		Run("send LevelManager SkipPlayerText", "frames 1");
