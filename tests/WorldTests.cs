@@ -128,6 +128,37 @@ public class WorldTests : GameTest
 		Assert.Equal("Pistol", InHand.name);
 	}
 
+	// Each press takes the frame count off a countdown of 70: a press on frame 6 leaves the pickup.
+	[Fact]
+	public void PickupWaitsForTheFrameCountdown()
+	{
+		Load("Level3", 2);
+		Control.xPoints = 0;
+		Use("XpPack");
+		Assert.Equal(0, Control.xPoints);
+		Assert.NotNull(GameObject.Find("XpPack"));
+
+		Run("frames 70", "press Iteract");
+		Assert.Equal(300, Control.xPoints);
+	}
+
+	// With an enemy near, only a companion shows its marker.
+	[Theory]
+	[InlineData("FirstAidKit", false)]
+	[InlineData("Arbine", true)]
+	public void NoMarkerWhileAnEnemyIsAroundButForCompanions(string name, bool marker)
+	{
+		Start();
+		Vector3 at = GameObject.Find(name).transform.position;
+		Put("WalkingEnemy", at.x, at.y + 6);
+		Put("Player", at.x + 0.5f, at.y + 3);
+		Run("frames 1");
+		Put("Player", at.x + 0.5f, at.y);
+		Run("frames 3");
+
+		Assert.Equal(marker, GameObject.Find("Arrow(Clone)") != null);
+	}
+
 	[Theory]
 	[InlineData("Locker", "FirstAidKitItem(Clone)")]
 	[InlineData("Box", "XpPackItem(Clone)")]
