@@ -68,6 +68,22 @@ public class EnemyTests : GameTest
 			Assert.True(Vector3.Distance(now, Go("Player").transform.position) < 8f);
 	}
 
+	// The enemy faces left by its own scale and its gun flips (-1,-1): the muzzle ends on the near side.
+	[Fact]
+	public void ALeftwardEnemyShotLeavesFromTheSideFacingThePlayer()
+	{
+		Put("Player", 14, -6);
+		Bullet shot = null;
+		for (int i = 0; i < 60 && shot == null; i++)
+		{
+			Engine.Frame();
+			shot = Object.FindObjectOfType<Bullet>();
+		}
+		Assert.True(shot.transform.position.x < Go("ShootingEnemy").transform.position.x - 0.5f);
+		Engine.Frames(60);
+		Assert.True(Control.healthPoints < 200);
+	}
+
 	[Fact]
 	public void EnemiesFarFromThePlayerStayPut()
 	{
