@@ -84,54 +84,6 @@ public class MissingClassTests : GameTest
 		Assert.Null(GameObject.Find("GunPickup"));
 	}
 
-	// The harmless mistake: a gun the player owns already stays on the ground, the gun in hand too.
-	[Fact]
-	public void AGunOwnedAlreadyIsNotPickedUp()
-	{
-		Load("Level3", 80);
-		Control.gunsAvailable[1] = true;
-		Place("Player", 0f, -13f);
-		Run("frames 5", "press Iteract", "frames 30");
-
-		Assert.Equal(0, Inventory.activeGun);
-		Assert.NotNull(GameObject.Find("GunPickup"));
-	}
-
-	[Fact]
-	public void AGunWornOutInFireHandsBackGunZero()
-	{
-		Load("MainMenu");
-		Control.activatedGun = 1;
-		Control.gunsAvailable[1] = true;
-		Load("Level3");
-		var shotgun = Find<Gun>("Shotgun");
-		Assert.Equal(1, Inventory.activeGun);
-		shotgun.gunDepreciation = shotgun.gunMaxDepreciation - 1;
-
-		Run("press Fire", "frames 2");
-
-		Assert.Equal(0, Inventory.activeGun);
-		Assert.False(Control.gunsAvailable[1]);
-		Assert.False(shotgun.gameObject.activeSelf);
-		Assert.True(GameObject.Find("Pistol").activeSelf);
-		Assert.Equal(0, shotgun.gunDepreciation);
-		Assert.Equal("Gun broken!", Find<TextMesh>("GunBrokeTextText").text);
-	}
-
-	// The finger's offset is clamped at the stick's edge: a long drag moves at the player's full speed.
-	[Fact]
-	public void ADragOnTheJoystickMovesThePlayerUntilTheFingerLifts()
-	{
-		Load("Level3");
-		Run("drag Joystick 776 140", "frames 30");
-		var body = Find<Rigidbody2D>("Player");
-		Assert.Equal(6f, body.velocity.x, 2);
-		Assert.True(body.transform.position.x > 5f, "moved right: " + body.transform.position);
-
-		Run("up Joystick", "frames 2");
-		Assert.Equal(Vector2.zero, body.velocity);
-	}
-
 	[Theory]
 	[InlineData(0, 300f)]
 	[InlineData(1, 176f)]

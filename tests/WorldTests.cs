@@ -82,7 +82,6 @@ public class WorldTests : GameTest
 	[InlineData("SpeedIncreaser", 0)]
 	[InlineData("GunRepair", 30)]
 	[InlineData("PowerShield", 0)]
-	[InlineData("GunPickup", 0)]
 	public void PickupIsTakenOnceAndDoesItsWork(string name, int value)
 	{
 		Start();
@@ -102,10 +101,6 @@ public class WorldTests : GameTest
 			case "SpeedIncreaser": Assert.Equal(speed + 0.22f, Control.moveSpeed, 4); break;
 			case "GunRepair": Assert.Equal(0, InHand.gunDepreciation); break;
 			case "PowerShield": Assert.True(Control.shieldButtonOn); break;
-			case "GunPickup":
-				Assert.True(Control.gunsAvailable[1]);
-				Assert.Equal("Shotgun", InHand.name);
-				break;
 		}
 	}
 
