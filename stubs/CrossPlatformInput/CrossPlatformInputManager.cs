@@ -40,13 +40,6 @@ namespace UnityStandardAssets.CrossPlatformInput
 			return buttons.TryGetValue(name, out button) && button.held && Time.frameCount == button.changedAt + 1;
 		}
 
-		// True only in the first frame after it is released.
-		public static bool GetButtonUp(string name)
-		{
-			VirtualButton button;
-			return buttons.TryGetValue(name, out button) && !button.held && Time.frameCount == button.changedAt + 1;
-		}
-
 		internal static void Reset()
 		{
 			buttons.Clear();

@@ -3,9 +3,6 @@ namespace UnityEngine.EventSystems
 {
 	public class BaseEventData
 	{
-		public BaseEventData(EventSystem eventSystem)
-		{
-		}
 	}
 
 	public class PointerEventData : BaseEventData
@@ -14,7 +11,7 @@ namespace UnityEngine.EventSystems
 		public Vector2 delta { get; set; }
 		public Vector2 pressPosition { get; set; }
 
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+		public PointerEventData(EventSystem eventSystem)
 		{
 		}
 	}

@@ -5,8 +5,6 @@ namespace UnityEngine.EventSystems
 	{
 		public static EventSystem current { get; set; }
 
-		public GameObject currentSelectedGameObject { get; private set; }
-
 		void OnEnable()
 		{
 			current = this;
@@ -20,7 +18,6 @@ namespace UnityEngine.EventSystems
 
 		public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
 		{
-			currentSelectedGameObject = selected;
 		}
 	}
 }

@@ -40,7 +40,7 @@ namespace UnityEngine.Purchasing
 					listener.OnPurchaseFailed(product, PurchaseFailureReason.UserCancelled);
 			}
 
-			public T GetExtension<T>() where T : IStoreExtension
+			public T GetExtension<T>()
 			{
 				return this is T extension ? extension : default(T);
 			}

@@ -26,7 +26,6 @@ namespace UnityEngine.Purchasing
 	public interface IStoreListener
 	{
 		void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-		void OnInitializeFailed(InitializationFailureReason error);
 		PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
 		void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason);
 	}
@@ -37,16 +36,12 @@ namespace UnityEngine.Purchasing
 		void InitiatePurchase(Product product);
 	}
 
-	public interface IStoreExtension
-	{
-	}
-
 	public interface IExtensionProvider
 	{
-		T GetExtension<T>() where T : IStoreExtension;
+		T GetExtension<T>();
 	}
 
-	public interface IAppleExtensions : IStoreExtension
+	public interface IAppleExtensions
 	{
 		void RestoreTransactions(Action<bool> callback);
 	}
@@ -55,13 +50,11 @@ namespace UnityEngine.Purchasing
 	{
 		public string id { get; private set; }
 		public string storeSpecificId { get; private set; }
-		public ProductType type { get; private set; }
 
-		internal ProductDefinition(string id, ProductType type)
+		internal ProductDefinition(string id)
 		{
 			this.id = id;
 			storeSpecificId = id;
-			this.type = type;
 		}
 	}
 
@@ -114,11 +107,7 @@ namespace UnityEngine.Purchasing
 		}
 	}
 
-	public interface IPurchasingModule
-	{
-	}
-
-	public class StandardPurchasingModule : IPurchasingModule
+	public class StandardPurchasingModule
 	{
 		StandardPurchasingModule()
 		{
@@ -138,14 +127,14 @@ namespace UnityEngine.Purchasing
 		{
 		}
 
-		public static ConfigurationBuilder Instance(IPurchasingModule first)
+		public static ConfigurationBuilder Instance(StandardPurchasingModule first)
 		{
 			return new ConfigurationBuilder();
 		}
 
 		public ConfigurationBuilder AddProduct(string id, ProductType type)
 		{
-			products.Add(new ProductDefinition(id, type));
+			products.Add(new ProductDefinition(id));
 			return this;
 		}
 	}

@@ -33,12 +33,6 @@ namespace UnityEngine
 			floats[name] = value;
 		}
 
-		public float GetFloat(string name)
-		{
-			float value;
-			return floats.TryGetValue(name, out value) ? value : 0f;
-		}
-
 		// No transition consumes it, so a set trigger stays set and GetBool reads it.
 		public void SetTrigger(string name)
 		{

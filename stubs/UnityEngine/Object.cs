@@ -34,11 +34,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return id; }
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return Clone(original, null, null);
-		}
-
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			return Clone(original, position, rotation);
@@ -68,7 +63,7 @@ namespace UnityEngine
 			return new List<T>(Engine.FindAll<T>()).ToArray();
 		}
 
-		static T Clone<T>(T original, Vector3? position, Quaternion? rotation) where T : Object
+		static T Clone<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			if (!IsAlive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -78,8 +73,8 @@ namespace UnityEngine
 			foreach (var pair in map)
 				if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);
 			copy.name = src.name + "(Clone)";
-			if (position.HasValue) copy.transform.position = position.Value;
-			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			Engine.Register(copy);
 			return (T)map[original];
 		}

@@ -15,8 +15,6 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
-		const int DefaultRaycastLayers = ~(1 << 2);
-
 		struct Shape
 		{
 			public Collider2D collider;
@@ -33,11 +31,10 @@ namespace UnityEngine
 
 		internal static void Reset() { contacts.Clear(); ignoredLayers.Clear(); }
 
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		public static void IgnoreLayerCollision(int layer1, int layer2)
 		{
 			var key = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
-			if (ignore) ignoredLayers.Add(key);
-			else ignoredLayers.Remove(key);
+			ignoredLayers.Add(key);
 		}
 
 		static List<Shape> Shapes(int layerMask)

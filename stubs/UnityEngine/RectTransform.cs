@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public Vector2 anchoredPosition
 		{
-			get { return position; }
 			set { position = value; }
 		}
 	}

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
 	[Flags]
-	public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4, FreezeAll = 7 }
+	public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4 }
 
 	public class Rigidbody2D : Component
 	{
@@ -14,7 +14,7 @@ namespace UnityEngine
 		[NonSerialized] Vector2? target;
 
 		public Vector2 velocity { get { return velocityValue; } set { velocityValue = value; } }
-		public float mass { get { return massValue; } set { massValue = value > 0f ? value : 1e-4f; } }
+		public float mass { set { massValue = value > 0f ? value : 1e-4f; } }
 		public float drag { get; set; }
 		public RigidbodyConstraints2D constraints { get; set; }
 

@@ -14,7 +14,7 @@ namespace UnityEngine
 
 		protected Transform() { }
 
-		public Vector3 localPosition { get { return localPositionValue; } set { localPositionValue = value; } }
+		public Vector3 localPosition { set { localPositionValue = value; } }
 		public Vector3 localScale { get { return localScaleValue; } set { localScaleValue = value; } }
 
 		public Vector3 position
