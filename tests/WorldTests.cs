@@ -222,7 +222,12 @@ public class WorldTests : GameTest
 		Run("send ScriptDoor lockingDoor", "send ScriptDoor lockedDoor");
 		Assert.False(door.GetBool("isOpened"));
 		Assert.False(door.GetBool("isOpening"));
-		Assert.Equal(("Walls", 13), (door.tag, door.gameObject.layer));
+		// locked, the door is a wall: a shot ends at it
+		Put(who, 0, 30);
+		var shot = Object.Instantiate(Scenes.Prefabs["Bullet"], new Vector3(-14, 10, 0), Quaternion.Euler(0, 0, 90));
+		Run("frames 8");
+		Assert.True(shot == null);
+		Assert.InRange(GameObject.Find("BulletImpact(Clone)").transform.position.y, 11f, 12.6f);
 		Run("send ScriptDoor unlockedDoor");
 		Assert.Equal(("Untagged", 0), (door.tag, door.gameObject.layer));
 	}

@@ -11,9 +11,9 @@ namespace UnityEngine
 			names[8] = "Player";
 			names[9] = "Enemy";
 			names[10] = "Boss";
-			names[11] = "Walls";
+			names[11] = "Bullet";
 			names[12] = "Companion";
-			names[13] = "Bullet";
+			names[13] = "Walls";
 			names[14] = "Shield";
 			names[15] = "Interactable";
 		}
