@@ -89,6 +89,27 @@ public class CombatTests : GameTest
 		Assert.Equal(10f, beam.transform.localScale.x);
 	}
 
+	// Guns 4 to 9, put in hand by the inventory, fire their own bullets at the enemy the gun turns to.
+	[Theory]
+	[InlineData(4, "Rocket", true)]
+	[InlineData(5, "GuidedRocket", true)]
+	[InlineData(6, "RailgunBullet", false)]
+	[InlineData(7, "SinBullet", true)]
+	[InlineData(8, "FlameBullet", false)]
+	[InlineData(9, "FlacBullet", true)]
+	public void FireEachLaterGunFiresItsOwnBulletAtTheEnemy(int gun, string bullet, bool alwaysHurts)
+	{
+		var enemy = GameObject.Find("WalkingEnemy").GetComponent<global::Enemy>();
+		enemy.healthPoints = 1000;
+		Player.transform.position = new Vector3(16, 6, 0);
+		Run("send AttackController ActivateGuns " + gun, "frames 10", "press Fire", "frames 3");
+		Bullet shot = Assert.Single(Shots(bullet));
+		Assert.True(shot.transform.position.x > 16.5f);
+		Run("frames 40");
+		if (alwaysHurts)
+			Assert.True(enemy.healthPoints < 1000);
+	}
+
 	[Fact]
 	public void FireWornOutGunBreaksAndTheInventoryHandsBackGunZero()
 	{

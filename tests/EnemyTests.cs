@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -56,6 +57,10 @@ public class EnemyTests : GameTest
 	[InlineData("FollowingEnemy", true)]
 	[InlineData("BossSecurity", true)]
 	[InlineData("ShootingEnemy", false)]
+	[InlineData("RandomEnemy", false)]
+	[InlineData("RaycastEnemy", true)]
+	[InlineData("BossSmall", true)]
+	[InlineData("EngineerBoss", true)]
 	public void EachEnemyTypeMovesOnceThePlayerIsWithinItsRadius(string name, bool closesIn)
 	{
 		Vector3 at = Go(name).transform.position;
@@ -66,6 +71,48 @@ public class EnemyTests : GameTest
 		Assert.NotEqual(at, now);
 		if (closesIn)
 			Assert.True(Vector3.Distance(now, Go("Player").transform.position) < 8f);
+	}
+
+	// The path enemy walks its WayPoints while the player is within 60, and becomes a follower near.
+	[Fact]
+	public void ThePathEnemyWalksTheWayPointsThenFollowsThePlayer()
+	{
+		Put("Player", 70, -40);
+		Engine.Frames(60);
+		Vector3 at = Go("PathEnemy").transform.position;
+		Assert.Equal(-30f, at.y, 2);
+		Assert.InRange(at.x, 86f, 92f);
+		Engine.Frames(150);
+		Assert.InRange(Go("PathEnemy").transform.position.y, -29.5f, -22f);
+
+		Put("Player", Go("PathEnemy").transform.position.x - 6, -26);
+		Engine.Frames(10);
+		Assert.Equal(Enemy.EnemyType.followingEnemy, Find<Enemy>("PathEnemy").enemyType);
+	}
+
+	// Each phase of the captain's health puts another of its four guns in hand, and the last raises its shield.
+	[Fact]
+	public void TheCaptainChangesGunsAsItsHealthFallsAndItsShotsHurt()
+	{
+		Control.healthPoints = 100000;
+		Put("Player", 54, -30);
+		foreach (var (health, gun, shot) in new[] { (2000, "BossCaptainGun", "EnemyGuidedRocket"), (1400, "CaptainFlameGun", "EnemyFlameBullet"),
+			(700, "CaptainChemistryGun", "ChemistryBossBullet"), (150, "CaptainRailgun", "EnemyRailgunBullet") })
+		{
+			Run("send BossCaptain EnemyHit " + (Find<Enemy>("BossCaptain").healthPoints - health));
+			bool fired = false;
+			for (int i = 0; i < 60 && !fired; i++)
+			{
+				Engine.Frame();
+				fired = Object.FindObjectsOfType<Bullet>().Any(b => b.name == shot + "(Clone)");
+			}
+			Assert.True(fired, shot);
+			Assert.Equal(gun, Go("BossCaptainAttackController").GetComponentInChildren<EnemyGun>().name);
+		}
+		Engine.Frames(60);
+		Assert.True(Control.healthPoints < 100000);
+		Assert.True(Go("CaptainShield").activeSelf);
+		Assert.True(Object.FindObjectsOfType<Enemy>().Length > 10);
 	}
 
 	// The enemy faces left by its own scale and its gun flips (-1,-1): the muzzle ends on the near side.
@@ -258,7 +305,7 @@ public class EnemyTests : GameTest
 
 		boss.healthPoints = 590;
 		Engine.Frames(2);
-		Assert.Equal(2, Object.FindObjectsOfType<Enemy>().Length - 4);
+		Assert.Equal(2, Object.FindObjectsOfType<Enemy>().Length - 10);
 		Assert.Equal("590/1200", Find<UnityEngine.UI.Text>("BossHealthText").text);
 	}
 
