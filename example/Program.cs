@@ -177,9 +177,9 @@ public static class Host
 		CrossPlatformInputManager.SetButton(button, false);
 	}
 
-	static PointerEventData Pointer(Vector2 at, Vector2 from)
+	static PointerEventData Pointer(Vector2 at)
 	{
-		return new PointerEventData(EventSystem.current) { position = at, delta = at - from };
+		return new PointerEventData(EventSystem.current) { position = at };
 	}
 
 	// A finger goes down on the object (at its place) the first time, then moves to the screen point.
@@ -191,12 +191,10 @@ public static class Host
 		if (!fingers.TryGetValue(go, out Vector2 at))
 		{
 			at = go.transform.position;
-			var down = Pointer(at, at);
-			down.pressPosition = at;
 			foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>())
-				h.OnPointerDown(down);
+				h.OnPointerDown(Pointer(at));
 		}
-		var drag = Pointer(to, at);
+		var drag = Pointer(to);
 		foreach (IDragHandler h in go.GetComponents<IDragHandler>())
 			h.OnDrag(drag);
 		fingers[go] = to;
@@ -211,15 +209,17 @@ public static class Host
 		if (!fingers.Remove(go))
 			at = go.transform.position;
 		foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>())
-			h.OnPointerUp(Pointer(at, at));
+			h.OnPointerUp(Pointer(at));
 	}
 
 	// The screen: the scene, the time scale, then each active object that shows a text, plays an
-	// animation state or has a body.
+	// animation state or a sound, has a body, a bool on or a fill below 1, is the camera, is selected
+	// or was spawned during play.
 	static void Show()
 	{
 		Scene scene = SceneManager.GetActiveScene();
 		Console.Out.WriteLine("scene " + scene.name + " " + scene.buildIndex + " timeScale " + Time.timeScale.ToString(Inv));
+		GameObject selected = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
 		{
 			GameObject go = t.gameObject;
@@ -233,8 +233,16 @@ public static class Host
 				text = mesh.text;
 			Animator anim = go.GetComponent<Animator>();
 			string state = anim != null && anim.enabled ? anim.currentState : null;
+			string bools = anim != null && anim.enabled ? string.Join(", ", anim.boolsOn) : "";
 			Rigidbody2D body = go.GetComponent<Rigidbody2D>();
-			if (text == null && state == null && body == null)
+			Image image = go.GetComponent<Image>();
+			bool fill = image != null && image.enabled && image.fillAmount < 1f;
+			var clips = new List<string>();
+			foreach (AudioSource source in go.GetComponents<AudioSource>())
+				if (source.enabled && source.isPlaying && source.clip != null)
+					clips.Add(source.clip.name);
+			bool spawned = go.name.EndsWith("(Clone)");
+			if (text == null && state == null && body == null && bools == "" && !fill && clips.Count == 0 && go.GetComponent<Camera>() == null && !spawned && go != selected)
 				continue;
 			Vector3 p = t.position;
 			string s = "  " + go.name + " (" + p.x.ToString("0.##", Inv) + ", " + p.y.ToString("0.##", Inv) + ")";
@@ -244,6 +252,16 @@ public static class Host
 				s += " [" + state + "]";
 			if (body != null)
 				s += " v(" + body.velocity.x.ToString("0.##", Inv) + ", " + body.velocity.y.ToString("0.##", Inv) + ")";
+			if (bools != "")
+				s += " on(" + bools + ")";
+			if (fill)
+				s += " fill " + image.fillAmount.ToString("0.##", Inv);
+			if (clips.Count > 0)
+				s += " playing " + string.Join(", ", clips);
+			if (t.localScale.x < 0f)
+				s += " mirrored";
+			if (go == selected)
+				s += " selected";
 			Console.Out.WriteLine(s);
 		}
 	}

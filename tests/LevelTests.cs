@@ -105,6 +105,19 @@ public class LevelTests : GameTest
 		Assert.True(Active("FireButton"));
 	}
 
+	// Each time the pause bar opens, its first button is selected for a gamepad.
+	[Fact]
+	public void PauseBarSelectsItsFirstButtonWhenItOpens()
+	{
+		Load("Level3");
+		Assert.Null(EventSystem.current.currentSelectedGameObject);
+		Run("press Pause", "show");
+		Assert.Contains("  ResumeButton (640, 510) selected\n", Log.Replace("\r", ""));
+		EventSystem.current.SetSelectedGameObject(null, null);
+		Run("frames 1", "press Pause", "frames 20", "press Pause");
+		Assert.Equal("ResumeButton", EventSystem.current.currentSelectedGameObject.name);
+	}
+
 	[Fact]
 	public void PauseOptionsAndTheQuestionToMenu()
 	{

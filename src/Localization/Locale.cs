@@ -10,7 +10,8 @@ namespace Localization
         static string currentLanguage;
         static Dictionary<string, string> currentLanguageStrings;
 
-        // Set by the first LocalizeBase or LevelManager to start, so the player's language is applied once per run.
+        // Set by the first LocalizeBase or LevelManager to start, so the player's language is applied
+        // once per run.
         public static bool currentLanguageHasBeenSet;
 
         // English until a language is set, so a string can be read before any scene applies one.
@@ -24,7 +25,8 @@ namespace Localization
             }
         }
 
-        // A SystemLanguage name; the strings file Resources/<name> is loaded, English when the language has none.
+        // A SystemLanguage name; the strings file Resources/<name> is loaded, English when the language
+        // has none.
         public static string CurrentLanguage
         {
             get { return currentLanguage; }

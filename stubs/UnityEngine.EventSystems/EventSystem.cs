@@ -16,8 +16,11 @@ namespace UnityEngine.EventSystems
 				current = null;
 		}
 
+		public GameObject currentSelectedGameObject { get; private set; }
+
 		public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
 		{
+			currentSelectedGameObject = selected;
 		}
 	}
 }

@@ -22,6 +22,17 @@ namespace UnityEngine
 			bools[name] = value;
 		}
 
+		// The bools now on, for the host to show.
+		public IEnumerable<string> boolsOn
+		{
+			get
+			{
+				foreach (var p in bools)
+					if (p.Value)
+						yield return p.Key;
+			}
+		}
+
 		public bool GetBool(string name)
 		{
 			bool value;

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine's MonoBehaviour and coroutine types (the engine can't be had here).
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine
@@ -45,20 +44,19 @@ namespace UnityEngine
 
 	public sealed class Coroutine
 	{
-		enum Wait { Frame, Seconds, EndOfFrame, Routine }
+		enum Wait { Frame, Seconds, EndOfFrame }
 
 		internal readonly MonoBehaviour owner;
-		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		readonly IEnumerator routine;
 		Wait wait;
 		int yieldFrame;
 		double until;
-		Coroutine other;
 		internal bool done;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			stack.Push(routine);
+			this.routine = routine;
 		}
 
 		internal bool Ready(bool endOfFrame)
@@ -68,7 +66,6 @@ namespace UnityEngine
 			{
 				case Wait.EndOfFrame: return endOfFrame;
 				case Wait.Seconds: return !endOfFrame && Time.frameCount > yieldFrame && Time.timeD >= until - 1e-6;
-				case Wait.Routine: return !endOfFrame && other.done;
 				default: return !endOfFrame && Time.frameCount > yieldFrame;
 			}
 		}
@@ -76,44 +73,27 @@ namespace UnityEngine
 		// runs the routine until its next yield
 		internal void Advance()
 		{
-			while (stack.Count > 0 && !done)
+			bool more;
+			try { more = routine.MoveNext(); }
+			catch (Exception e)
 			{
-				IEnumerator top = stack.Peek();
-				bool more;
-				try { more = top.MoveNext(); }
-				catch (Exception e)
-				{
-					Engine.LogException(e);
-					break;
-				}
-				if (done) return;
-				if (!more)
-				{
-					stack.Pop();
-					continue;
-				}
-				yieldFrame = Time.frameCount;
-				object y = top.Current;
-				if (y is IEnumerator nested)
-				{
-					stack.Push(nested);
-					continue;
-				}
-				if (y is WaitForSeconds w)
-				{
-					wait = Wait.Seconds;
-					until = Time.timeD + w.seconds;
-				}
-				else if (y is WaitForEndOfFrame) wait = Wait.EndOfFrame;
-				else if (y is Coroutine c && !c.done)
-				{
-					wait = Wait.Routine;
-					other = c;
-				}
-				else wait = Wait.Frame;
+				Engine.LogException(e);
+				more = false;
+			}
+			if (done) return;
+			if (!more)
+			{
+				done = true;
 				return;
 			}
-			done = true;
+			yieldFrame = Time.frameCount;
+			if (routine.Current is WaitForSeconds w)
+			{
+				wait = Wait.Seconds;
+				until = Time.timeD + w.seconds;
+			}
+			else if (routine.Current is WaitForEndOfFrame) wait = Wait.EndOfFrame;
+			else wait = Wait.Frame;
 		}
 	}
 }

@@ -32,7 +32,7 @@ namespace UnityEngine
 			var sb = new StringBuilder();
 			foreach (var p in Store)
 			{
-				string kind = p.Value is int ? "i" : p.Value is float ? "f" : "s";
+				string kind = p.Value is int ? "i" : "f";
 				string value = p.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : System.Convert.ToString(p.Value, CultureInfo.InvariantCulture);
 				sb.Append(kind).Append('\t').Append(Escape(p.Key)).Append('\t').Append(Escape(value)).Append('\n');
 			}
@@ -54,7 +54,6 @@ namespace UnityEngine
 				string key = Unescape(f[1]), value = Unescape(f[2]);
 				if (f[0] == "i" && int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) store[key] = i;
 				else if (f[0] == "f" && float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float x)) store[key] = x;
-				else if (f[0] == "s") store[key] = value;
 			}
 		}
 
