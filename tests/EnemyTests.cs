@@ -59,10 +59,12 @@ public class EnemyTests : GameTest
 	[InlineData("ShootingEnemy", false)]
 	[InlineData("RandomEnemy", false)]
 	[InlineData("RaycastEnemy", true)]
-	[InlineData("BossSmall", true)]
-	[InlineData("EngineerBoss", true)]
-	public void EachEnemyTypeMovesOnceThePlayerIsWithinItsRadius(string name, bool closesIn)
+	[InlineData("BossSmall", true, "Level1")]
+	[InlineData("EngineerBoss", true, "Level2")]
+	public void EachEnemyTypeMovesOnceThePlayerIsWithinItsRadius(string name, bool closesIn, string level = null)
 	{
+		if (level != null)
+			Load(level);
 		Vector3 at = Go(name).transform.position;
 		Put("Player", at.x - 8, at.y);
 		Engine.Frames(60);
@@ -94,6 +96,7 @@ public class EnemyTests : GameTest
 	[Fact]
 	public void TheCaptainChangesGunsAsItsHealthFallsAndItsShotsHurt()
 	{
+		Load("Level16");
 		Control.healthPoints = 100000;
 		Put("Player", 54, -30);
 		foreach (var (health, gun, shot) in new[] { (2000, "BossCaptainGun", "EnemyGuidedRocket"), (1400, "CaptainFlameGun", "EnemyFlameBullet"),
@@ -112,7 +115,7 @@ public class EnemyTests : GameTest
 		Engine.Frames(60);
 		Assert.True(Control.healthPoints < 100000);
 		Assert.True(Go("CaptainShield").activeSelf);
-		Assert.True(Object.FindObjectsOfType<Enemy>().Length > 10);
+		Assert.True(Object.FindObjectsOfType<Enemy>().Length > 7);
 	}
 
 	// The enemy faces left by its own scale and its gun flips (-1,-1): the muzzle ends on the near side.
@@ -271,7 +274,7 @@ public class EnemyTests : GameTest
 	public void AnExplosionDamagesAndPushesWhatNoWallHides(bool wall)
 	{
 		var enemy = Find<Enemy>("WalkingEnemy");
-		int before = enemy.healthPoints;
+		int before = enemy.healthPoints = 100;
 		if (wall)
 		{
 			var w = new GameObject("TestWall");
@@ -305,7 +308,7 @@ public class EnemyTests : GameTest
 
 		boss.healthPoints = 590;
 		Engine.Frames(2);
-		Assert.Equal(2, Object.FindObjectsOfType<Enemy>().Length - 10);
+		Assert.Equal(2, Object.FindObjectsOfType<Enemy>().Length - 7);
 		Assert.Equal("590/1200", Find<UnityEngine.UI.Text>("BossHealthText").text);
 	}
 

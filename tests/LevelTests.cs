@@ -40,7 +40,7 @@ public class LevelTests : GameTest
 		Assert.Equal("Level16", Control.savedLevel);
 		Assert.Equal(Text("levelname17"), Find<Text>("LevelName").text);
 		Assert.InRange(Find<Enemy>("WalkingEnemy").healthPoints, 80, 99);
-		Assert.Equal(1200, Find<Enemy>("BossSecurity").healthPoints);
+		Assert.Equal(2000, Find<Enemy>("BossCaptain").healthPoints);
 		Assert.True(Active("Rich"));
 
 		Control.healthPoints = 39;

@@ -356,11 +356,17 @@ public class WorldTests : GameTest
 		Assert.True(Find<Gates>("ScriptDoor").gateLocked);
 	}
 
+	// The log, in Level16, stays silent while the captain lives.
 	[Fact]
 	public void CaptainsLogStartsTheFinalMonologueThenCredits()
 	{
-		Start();
+		Start("Level16");
 		Control.weaponryOn = true;
+		Put("Player", -11.5f, -14);
+		Run("frames 3", "press Iteract", "frames 3");
+		Assert.Null(GameObject.Find("Arrow(Clone)"));
+		Assert.False(Shown("CaptainLog") || Says("john_sc_fin"));
+		Run("send BossCaptain EnemyHit 5000", "frames 3");
 		Use("CaptainLog");
 		foreach (string line in new[] { "john_sc_fin_1", "john_sc_fin_2", "john_sc_fin_3", "john_sc_fin_4" })
 		{
@@ -371,7 +377,7 @@ public class WorldTests : GameTest
 		Assert.Equal("BlackScreenFadeIn", Find<Animator>("BlackScreen").currentState);
 		Wait(4);
 		Assert.Equal("finalShot", SoundManager.instance.efxSource.clip.name);
-		Assert.Equal("Level3", SceneManager.GetActiveScene().name);
+		Assert.Equal("Level16", SceneManager.GetActiveScene().name);
 		Wait(3);
 
 		Assert.Equal("Credits", SceneManager.GetActiveScene().name);
