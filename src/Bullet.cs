@@ -323,12 +323,14 @@ public class Bullet : MonoBehaviour
     }
 
     /// <summary>
-    /// After 0.2 s, steers toward currentTarget with a small force (the launch force × 0.006) and
-    /// turns the sprite to face its velocity.
+    /// After 0.2 s, steers toward currentTarget, if it still exists, with a small force (the launch
+    /// force × 0.006) and turns the sprite to face its velocity.
     /// </summary>
     IEnumerator ChangeDirection() {
         yield return new WaitForSeconds(.2f);
-        myRB.AddForce((currentTarget.position - transform.position).normalized * (projectileSpeed / speedDivider) * 0.006f);
+        if (currentTarget != null) {
+            myRB.AddForce((currentTarget.position - transform.position).normalized * (projectileSpeed / speedDivider) * 0.006f);
+        }
         float angle = Mathf.Atan2(myRB.velocity.y, myRB.velocity.x) * Mathf.Rad2Deg;
         transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
     }

@@ -247,7 +247,7 @@ public class Enemy : MonoBehaviour
     /// </summary>
     void FixedUpdate() // 50 Times
     {           
-        if (IsPlayerAround)
+        if (IsPlayerAround && !isDead)
         {
             if(enemyType == EnemyType.raycastEnemy)
             {
@@ -261,20 +261,18 @@ public class Enemy : MonoBehaviour
                 // normal shooting enemy keep distance from player   
                 var movementPerSecond = Random.insideUnitSphere * 80;
 
-                // nextTime grows by 0.4 only when a push fires, while the game clock keeps
-                // running, so after a long idle stretch these checks pass on every step until
-                // nextTime catches up with Time.time.
+                // A push sets the next time slot 0.4 s from now.
                 if (distToPlayer > minDistance && Time.time >= nextTime)
                 {
                     myRB.AddForce((enemyAttackController.targetPlayer.position - movementPerSecond - transform.position) * enemySpeed);
-                    nextTime += .4f;
+                    nextTime = Time.time + .4f;
                 }
                 // With minDistance 5 this band is 5 to 7, so between 5 and 7 the first check fires
                 // and spends the time slot before this one is tested.
                 if (distToPlayer < minDistance + 2 && Time.time >= nextTime)
                 {
                     myRB.AddForce((enemyAttackController.targetPlayer.position - movementPerSecond - transform.position) * -1f * enemySpeed);
-                    nextTime += .4f;
+                    nextTime = Time.time + .4f;
                 }
                 if (healthPoints < criticalHealthPoints)
                 {
@@ -324,13 +322,13 @@ public class Enemy : MonoBehaviour
                 {
                     var movementPerSecond = Random.insideUnitSphere * 80;
                     myRB.AddForce((enemyAttackController.targetPlayer.position - movementPerSecond - transform.position) * enemySpeed);
-                    nextTime += .35f;
+                    nextTime = Time.time + .35f;
                 }
-                if (playerTouched == true)
+                if (playerTouched == true && Time.time >= nextTime)
                 {
                     var movementPerSecond = Random.insideUnitSphere * 80;
                     myRB.AddForce((enemyAttackController.targetPlayer.position - movementPerSecond - transform.position) * enemySpeed);
-                    nextTime += .35f;
+                    nextTime = Time.time + .35f;
                 }
                 if (distToPlayer > detectPlayerRadius ) { playerTouched = false; }
             }
@@ -347,7 +345,7 @@ public class Enemy : MonoBehaviour
                     if (Time.time >= nextTime)
                     {
                         movementPerSecond = new Vector2(Random.Range(-1f, 1f), Random.Range(-1f, 1f));
-                        nextTime++;
+                        nextTime = Time.time + 1;
                     }                   
                     myRB.AddForce(movementPerSecond.normalized * enemySpeed);
                 }
@@ -372,10 +370,10 @@ public class Enemy : MonoBehaviour
                 // within the radius and then resets to 14, so this large radius is overwritten on
                 // the next detection pass.
                 detectPlayerRadius = 510f;
-                // Exact Vector3 equality; MoveTowards lands exactly on the target once the
-                // remaining distance is under one step, which is what lets the waypoint index
-                // advance.
-                if (transform.position != targetWayPoint[currentWayPoint].transform.position)
+                // Exact equality on the plane, whatever depth the waypoint lies at; MoveTowards lands
+                // exactly on the target once the remaining distance is under one step, which is
+                // what lets the waypoint index advance.
+                if ((Vector2)transform.position != (Vector2)targetWayPoint[currentWayPoint].transform.position)
                 {
                     Vector3 movevector = Vector3.MoveTowards(transform.position, targetWayPoint[currentWayPoint].transform.position,
                         enemySpeed * Time.deltaTime);
@@ -435,12 +433,12 @@ public class Enemy : MonoBehaviour
                     if (distToPlayer > minDistance && Time.time >= nextTime)
                     {
                         myRB.AddForce((enemyAttackController.targetPlayer.position - movementPerSecond - transform.position) * enemySpeed);
-                        nextTime += .4f;
+                        nextTime = Time.time + .4f;
                     }
                     if (distToPlayer < minDistance + 2 && Time.time >= nextTime)
                     {
                         myRB.AddForce((enemyAttackController.targetPlayer.position - movementPerSecond - transform.position) * -1f * enemySpeed);
-                        nextTime += .4f;
+                        nextTime = Time.time + .4f;
                     }
                     bossGuns[0].gameObject.SetActive(true);
                     bossGuns[1].gameObject.SetActive(false);
@@ -468,12 +466,12 @@ public class Enemy : MonoBehaviour
                     if (distToPlayer > minDistance && Time.time >= nextTime)
                     {
                         myRB.AddForce((enemyAttackController.targetPlayer.position - movementPerSecond - transform.position) * enemySpeed);
-                        nextTime += .4f;
+                        nextTime = Time.time + .4f;
                     }
                     if (distToPlayer < minDistance + 2  && Time.time >= nextTime)
                     {
                         myRB.AddForce((enemyAttackController.targetPlayer.position - movementPerSecond - transform.position) * -1f * enemySpeed);
-                        nextTime += .4f;
+                        nextTime = Time.time + .4f;
                     }
                     bossGuns[0].SetActive(false);
                     bossGuns[1].SetActive(false);
@@ -494,12 +492,12 @@ public class Enemy : MonoBehaviour
                     if (distToPlayer > minDistance  && Time.time >= nextTime)
                     {
                         myRB.AddForce((enemyAttackController.targetPlayer.position - movementPerSecond - transform.position) * enemySpeed);
-                        nextTime += .35f;
+                        nextTime = Time.time + .35f;
                     }
                     if (distToPlayer < minDistance + 2  && Time.time >= nextTime)
                     {
                         myRB.AddForce((enemyAttackController.targetPlayer.position - movementPerSecond - transform.position) * -1 * enemySpeed);
-                        nextTime += .35f;
+                        nextTime = Time.time + .35f;
                     }
                     if (enemySpawners != null && spawned == false)
                     {
@@ -584,7 +582,7 @@ public class Enemy : MonoBehaviour
             else if(GlobalControl.control.playerInvincibleOn == true)
             {
                 
-                if (enemyAttackController.targetPlayer.GetComponentInChildren<Shield>().isActiveAndEnabled == true)
+                if (enemyAttackController.targetPlayer.GetComponentInChildren<Shield>(true).isActiveAndEnabled == true)
                 {
                     if (!SoundManager.instance.enemyEfxSource.isPlaying)
                     { SoundManager.instance.RandomizeEnemySfx(attack); }
@@ -710,15 +708,15 @@ public class Enemy : MonoBehaviour
     public void EnemyHit(int hitPoints)
     {
         // Damage that would leave health at 0 or below never lowers healthPoints and runs the
-        // death path instead, so health stays at its last positive value. Any further call repeats
-        // the death path, since nothing here checks isDead.
+        // death path instead, so health stays at its last positive value. A dead enemy takes no
+        // further hits.
         if (healthPoints - hitPoints > 0)
         {
             healthPoints -= hitPoints;
             // Each surviving hit widens detection by 6, until the next detection pass resets it.
             detectPlayerRadius += 6f;
         }
-        else
+        else if (!isDead)
         {
             anim.SetTrigger("didDie");
             if (creatureType == CreatureType.human)

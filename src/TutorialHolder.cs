@@ -29,8 +29,8 @@ public class TutorialHolder : MonoBehaviour
 
         // Undoes the zero time scale set in Tutorial.StartTutorial.
         Time.timeScale = 1;
-        gameObject.SetActive(false);
         GetComponentInParent<Tutorial>().tutorialScreenActive = false;
+        gameObject.SetActive(false);
     }
 
 

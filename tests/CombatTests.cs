@@ -197,6 +197,11 @@ public class CombatTests : GameTest
 		Run("frames 9");
 		Assert.True(rocket.GetComponent<Rigidbody2D>().velocity.y < -0.1f);
 		Assert.True(rocket.transform.right.y < 0f);
+
+		// a target destroyed within the rocket's 0.2 s wait is let go
+		UnityEngine.Object.Destroy(GameObject.Find("ShootingEnemy"));
+		Run("frames 9");
+		Assert.DoesNotContain("MissingReferenceException", Log);
 	}
 
 	[Fact]

@@ -75,6 +75,31 @@ public class EnemyTests : GameTest
 			Assert.True(Vector3.Distance(now, Go("Player").transform.position) < 8f);
 	}
 
+	// Pushes come in time slots, also when the player is first seen a minute in, or stays by after a melee hit.
+	[Theory]
+	[InlineData("ShootingEnemy", 1800, false)]
+	[InlineData("RandomEnemy", 0, true)]
+	public void EnemiesPushOnlyInTheirTimeSlots(string name, int wait, bool touch)
+	{
+		Engine.Frames(wait);
+		Vector3 at = Go(name).transform.position;
+		Put("Player", at.x - 9, at.y);
+		if (touch)
+			Run("frames 10", "send " + name + " Attack", "frames 40");
+		var body = Find<Rigidbody2D>(name);
+		int pushes = 0;
+		float speed = 0;
+		for (int i = 0; i < 60; i++)
+		{
+			Put("Player", body.transform.position.x - 9, body.transform.position.y);
+			Engine.Frame();
+			if (body.velocity.magnitude > speed + 0.01f)
+				pushes++;
+			speed = body.velocity.magnitude;
+		}
+		Assert.InRange(pushes, 1, 10);
+	}
+
 	// The path enemy walks its WayPoints while the player is within 60, and becomes a follower near.
 	[Fact]
 	public void ThePathEnemyWalksTheWayPointsThenFollowsThePlayer()

@@ -103,6 +103,7 @@ public class LevelTests : GameTest
 		Assert.False(Active("TutorialHolder"));
 		Assert.True(Active("PauseButton"));
 		Assert.True(Active("FireButton"));
+		Assert.False(Object.FindObjectOfType<Tutorial>().tutorialScreenActive);
 	}
 
 	// Each time the pause bar opens, its first button is selected for a gamepad.

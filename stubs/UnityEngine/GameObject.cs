@@ -110,6 +110,8 @@ namespace UnityEngine
 
 		public T GetComponentInParent<T>()
 		{
+			// as the engine does, an inactive object finds nothing, even in an active parent
+			if (!activeInHierarchy) return default(T);
 			for (Transform t = transformValue; t != null; t = t.parentValue)
 				if (t.gameObject.activeInHierarchy)
 				{

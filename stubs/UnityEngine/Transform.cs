@@ -19,7 +19,11 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return parentValue == null ? localPositionValue : parentValue.TransformPoint(localPositionValue); }
+			get
+			{
+				if (destroyed) throw new MissingReferenceException("The object of type 'Transform' has been destroyed but you are still trying to access it.");
+				return parentValue == null ? localPositionValue : parentValue.TransformPoint(localPositionValue);
+			}
 			set { localPositionValue = parentValue == null ? value : parentValue.InverseTransformPoint(value); }
 		}
 
@@ -112,5 +116,10 @@ namespace UnityEngine
 		}
 
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
+	}
+
+	public class MissingReferenceException : System.Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
 	}
 }
