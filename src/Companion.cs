@@ -173,7 +173,7 @@ public class Companion : MonoBehaviour
                 // move the ally.
                 gameObject.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition | RigidbodyConstraints2D.FreezeRotation;
             }
-            else
+            else if (!isDead)
             {
                 gameObject.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
             }
@@ -288,7 +288,7 @@ public class Companion : MonoBehaviour
                 if (distance > minDistance)
                 {
                     // companionTarget is this ally's own transform, so its offset is always zero.
-                    // This force and the ones like it add nothing.
+                    // This force and the one below add nothing.
                     myRB.AddForce((companionTarget.position - transform.position) * speed);
 
                 }
@@ -319,12 +319,12 @@ public class Companion : MonoBehaviour
                     //powrót do gracza gdy niski hp
                     if (distance > minDistance + 3)
                     {
-                        myRB.AddForce((companionTarget.position - transform.position) * speed);
+                        myRB.AddForce((playerTarget.position - transform.position) * speed);
                     }
 
                     if (distance < minDistance + 4)
                     {
-                        myRB.AddForce((companionTarget.position - transform.position) * -1 * speed);
+                        myRB.AddForce((playerTarget.position - transform.position) * -1 * speed);
 
                     }
                     //ucieczka gdy niski hp

@@ -52,9 +52,11 @@ public class CompanionAttackController : MonoBehaviour
                 {
                     shortestDistance = targetDistance;
                     targetEnemy = enemy.transform;
-                    
-                    gunMoveInEnemyDir();
                 }
+            }
+            if (shortestDistance < Mathf.Infinity)
+            {
+                gunMoveInEnemyDir();
             }
             return;
         }

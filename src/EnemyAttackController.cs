@@ -42,22 +42,22 @@ public class EnemyAttackController : MonoBehaviour
                 Vector3 directionToTarget = (player.transform.position - transform.position);
                 float distanceToTarget = directionToTarget.sqrMagnitude;  
                 
-                // Aiming and firing happen inside the search, so they may run for a nearer-so-far
-                // target before the true nearest is found in the same loop.
                 if(distanceToTarget < distanceToLook)
                 {                
                     distanceToLook = distanceToTarget;
                     targetPlayer = player.transform;
+                }
+            }
+            // Aiming and firing wait until the search has found the nearest target.
+            if (distanceToLook < Mathf.Infinity)
+            {
+                gunMoveInPlayerDir();
 
-                    gunMoveInPlayerDir();
-
-                    if (Vector3.Distance(targetPlayer.position, transform.position) <= enemygunRangeRadius && 
-                        targetPlayer.gameObject.activeSelf == true && GetComponentInChildren<EnemyGun>())
-                    {
-                        GetComponentInChildren<EnemyGun>().Fire();
+                if (Vector3.Distance(targetPlayer.position, transform.position) <= enemygunRangeRadius && 
+                    targetPlayer.gameObject.activeSelf == true && GetComponentInChildren<EnemyGun>())
+                {
+                    GetComponentInChildren<EnemyGun>().Fire();
               
-                    }
-                    
                 }
             }
         }

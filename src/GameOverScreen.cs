@@ -52,6 +52,7 @@ public class GameOverScreen : MonoBehaviour
     private Animator questionBarAnim;
 
     public bool gameOverScreenActive;
+    private bool reloading;
     // Start is called before the first frame update
     void Start()
     {
@@ -68,10 +69,10 @@ public class GameOverScreen : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (player.gameObject.activeSelf == false)
+        if (player.gameObject.activeSelf == false && !reloading)
         {
-            // Every frame the player stays inactive starts another coroutine. WaitForSeconds uses
-            // scaled time, so any still waiting when GameOver sets timeScale to 0 stay paused.
+            // Only the first frame the player is inactive starts the wait for GameOver.
+            reloading = true;
             StartCoroutine(ReloadLevel());
         }
 

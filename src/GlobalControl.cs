@@ -138,7 +138,7 @@ public class GlobalControl : MonoBehaviour
             // The binder only resolves PlayerData, bool[], int[] and string. Any other type in the
             // file throws SerializationException.
             bf.Binder = new PlayerDataBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/playerSettings.dat", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/playerSettings.dat", FileMode.Open);
             PlayerData data = (PlayerData)bf.Deserialize(file);
             file.Close();
 
@@ -215,7 +215,7 @@ public class GlobalControl : MonoBehaviour
         {
             BinaryFormatter bf = new BinaryFormatter();            
             bf.Binder = new PlayerDataBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/gameSettings.dat", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/gameSettings.dat", FileMode.Open);
             PlayerData data = (PlayerData)bf.Deserialize(file);
             file.Close();
 

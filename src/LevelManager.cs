@@ -104,8 +104,8 @@ public class LevelManager : MonoBehaviour
         // A PlayerController must exist in the scene. Everything below, and Update through
         // playerText and attackController, depends on it.
         player = FindObjectOfType<PlayerController>();
-        levelStartPoint.transform.position = player.transform.position;
         player.transform.position = levelStartPoint.transform.position;
+        levelStartPoint.transform.position = player.transform.position;
         levelName.gameObject.SetActive(true);
         StartCoroutine(WaitToDeactivate());
         playerText = player.GetComponentInChildren<PlayerText>();

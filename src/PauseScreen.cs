@@ -163,8 +163,9 @@ public class PauseScreen : MonoBehaviour {
 		}
 		if (Input.GetButtonDown("Pause")){
 			// Pause toggles on Time.timeScale rather than on pausedScreenActive. It is refused
-			// while the heal bar is open, because that screen also sets the time scale to 0.
-			if (!gameOverScreen.GetComponent<GameOverScreen>().gameOverScreenActive && !tutorialScreen.GetComponent<Tutorial>().tutorialScreenActive && !gunShop.gunShopBarShowed && !healScreenActive){
+			// while the heal bar or a rate-us or crowdfunding pop-up is open, because those also
+			// set the time scale to 0.
+			if (!gameOverScreen.GetComponent<GameOverScreen>().gameOverScreenActive && !tutorialScreen.GetComponent<Tutorial>().tutorialScreenActive && !gunShop.gunShopBarShowed && !healScreenActive && !rateUsBar.activeSelf && !kickstarterPopUp.activeSelf){
 				if (Time.timeScale == 0){
 					ResumeGame();
 				}else {

@@ -1372,7 +1372,7 @@ public class PlayerText : MonoBehaviour
             b.enabled = false;
         }
         player.gameObject.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition;
-        player.gameObject.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
+        player.gameObject.GetComponent<Rigidbody2D>().constraints |= RigidbodyConstraints2D.FreezeRotation;
         // The first line appears 8 s after the panels start to move.
         yield return new WaitForSeconds(8f);
         levelManager.joystick.GetComponent<Image>().enabled = false;

@@ -173,7 +173,10 @@ public class Shield : MonoBehaviour
 
     public IEnumerator DisableShield()
     {
-        GlobalControl.control.shieldButtonOn = false;
+        if (GetComponentInParent<PlayerController>() != null)
+        {
+            GlobalControl.control.shieldButtonOn = false;
+        }
         yield return new WaitForSeconds(0.5f);
         gameObject.SetActive(false);
 

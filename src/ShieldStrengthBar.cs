@@ -30,14 +30,14 @@ public class ShieldStrengthBar : MonoBehaviour
     {
         if (GlobalControl.control.playerInvincibleOn)
         {
-            Value = player.shield.GetComponent<Shield>().healthPoints;
             MaxValue = 200;
+            Value = player.shield.GetComponent<Shield>().healthPoints;
             HandleBar();
         }
         else
         {
-            Value = 0;
             MaxValue = 200;
+            Value = 0;
             HandleBar();
         }
         

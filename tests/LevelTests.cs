@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using Localization;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -275,6 +276,11 @@ public class LevelTests : GameTest
 		Run("frames 40");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal("PauseBtnMoveDown", State("GameOverButtons"));
+		// no wait for GameOver piles up while the player stays dead
+		var coroutines = (System.Collections.IList)typeof(Engine).GetField("coroutines", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		int waiting = coroutines.Count;
+		Run("frames 30");
+		Assert.Equal(waiting, coroutines.Count);
 
 		Control.xPoints = 150;
 		Run("send GameOverScreen Revive", "frames 2");
