@@ -505,7 +505,7 @@ public class Companion : MonoBehaviour
 
             GlobalControl.control.compHealthPoints[whichCompanion] = healthPoints;
         }
-        else
+        else if (!isDead)
         {
             anim.SetTrigger("didDie");
             //sound
