@@ -36,6 +36,7 @@ public class Shield : MonoBehaviour
             if(GetComponentInParent<PlayerController>() != null)
             {
                 GlobalControl.control.playerInvincibleOn = false;
+                GlobalControl.control.shieldButtonOn = false;
             }
 
             if (GetComponentInParent<Companion>() != null)
@@ -173,10 +174,6 @@ public class Shield : MonoBehaviour
 
     public IEnumerator DisableShield()
     {
-        if (GetComponentInParent<PlayerController>() != null)
-        {
-            GlobalControl.control.shieldButtonOn = false;
-        }
         yield return new WaitForSeconds(0.5f);
         gameObject.SetActive(false);
 

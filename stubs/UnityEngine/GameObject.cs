@@ -113,11 +113,10 @@ namespace UnityEngine
 			// as the engine does, an inactive object finds nothing, even in an active parent
 			if (!activeInHierarchy) return default(T);
 			for (Transform t = transformValue; t != null; t = t.parentValue)
-				if (t.gameObject.activeInHierarchy)
-				{
-					T r = t.gameObject.GetComponent<T>();
-					if (r != null) return r;
-				}
+			{
+				T r = t.gameObject.GetComponent<T>();
+				if (r != null) return r;
+			}
 			return default(T);
 		}
 
