@@ -47,7 +47,7 @@ public class Companion : MonoBehaviour
     int whichCompanion;
     [SerializeField]
     GameObject companionBody;
-    int createOnce;
+    int hitChance;
 
     PlayerText playerText;
     public AudioClip companionDie;
@@ -394,9 +394,9 @@ public class Companion : MonoBehaviour
             {
                 // Random.Range(1, 4) gives 1 to 3, so railgun and flame shots hit with a
                 // one-in-three chance.
-                createOnce = UnityEngine.Random.Range(1, 4);
+                hitChance = UnityEngine.Random.Range(1, 4);
 
-                if (createOnce == 2)
+                if (hitChance == 2)
                 {
                     if (compInvincible == false)
                     {
@@ -448,9 +448,9 @@ public class Companion : MonoBehaviour
                 {
                     // Random.Range(1, 10) gives 1 to 9, so this shot hits with a one-in-nine
                     // chance.
-                    createOnce = UnityEngine.Random.Range(1, 10);
+                    hitChance = UnityEngine.Random.Range(1, 10);
 
-                    if (createOnce == 2)
+                    if (hitChance == 2)
                     {
 
                         if (compInvincible == false)

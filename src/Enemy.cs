@@ -54,7 +54,7 @@ public class Enemy : MonoBehaviour
     private EnemyAttackController enemyAttackController;
     private Companion companion;
     private float nextTime;
-    private int createOnce;
+    private int hitChance;
 
     public bool invincible;
     public GameObject shield;
@@ -637,8 +637,8 @@ public class Enemy : MonoBehaviour
             {
                 // Int range 1..3, so railgun and flame bullets deal damage about one time in
                 // three.
-                createOnce = UnityEngine.Random.Range(1, 4);
-                if (createOnce == 2 && invincible == false)
+                hitChance = UnityEngine.Random.Range(1, 4);
+                if (hitChance == 2 && invincible == false)
                 {
                     EnemyHit(bullet.HitPoints);
                     GameObject hitPointClone = Instantiate(hitPoint, transform.position, transform.rotation);

@@ -25,7 +25,7 @@ public class PlayerController : MonoBehaviour {
 	public GameObject firstAidPoint;
 	public GameObject  gunFixedVFX;
 	public GameObject  gunBrokeText;
-	int createOnce;
+	int hitChance;
 	bool createdInstance = true;
 	public GameObject shield;
 	public AudioClip pickUpSound;
@@ -215,8 +215,8 @@ public class PlayerController : MonoBehaviour {
 			else if (bullet.bulletType == Bullet.BulletType.railgunBullet)
 			{
 				//Hit Chance
-				createOnce = Random.Range (1, 4);
-				if (createOnce == 2) {
+				hitChance = Random.Range (1, 4);
+				if (hitChance == 2) {
 					if (!GlobalControl.control.playerInvincibleOn) {
 
 						hitPlayer (bullet.HitPoints);
@@ -242,8 +242,8 @@ public class PlayerController : MonoBehaviour {
 						StartCoroutine ("SlowingDownPlayer");
 					
 					//Hit Chance
-					createOnce = Random.Range (1, 10);
-					if (createOnce == 2) {
+					hitChance = Random.Range (1, 10);
+					if (hitChance == 2) {
 
 						hitPlayer (bullet.HitPoints);
 						GameObject go = Instantiate (hitPoint, transform.position, transform.rotation);
@@ -257,8 +257,8 @@ public class PlayerController : MonoBehaviour {
 			else if (bullet.bulletType == Bullet.BulletType.railgunBullet || bullet.bulletType == Bullet.BulletType.flameBullet)
 			{
 				//Hit Chance
-				createOnce = Random.Range (1, 4);
-				if (createOnce == 2) {
+				hitChance = Random.Range (1, 4);
+				if (hitChance == 2) {
 					if (!GlobalControl.control.playerInvincibleOn) {
 
 						hitPlayer (bullet.HitPoints);

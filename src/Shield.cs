@@ -9,7 +9,7 @@ public class Shield : MonoBehaviour
     private Animator anim;
     public GameObject hitPoint;
 
-    private int createOnce;
+    private int hitChance;
 
 
     // Start is called before the first frame update
@@ -67,8 +67,8 @@ public class Shield : MonoBehaviour
             }
             else if(enemyBullet.bulletType == Bullet.BulletType.railgunBullet || enemyBullet.bulletType == Bullet.BulletType.flameBullet)
             {
-                createOnce = Random.Range(1, 4);
-                if (createOnce == 2)
+                hitChance = Random.Range(1, 4);
+                if (hitChance == 2)
                 {
                     ShieldHit(enemyBullet.HitPoints);
                     GameObject hitPointObject = Instantiate(hitPoint, transform.position, transform.rotation);
@@ -117,8 +117,8 @@ public class Shield : MonoBehaviour
             }
             else if (bullet.bulletType == Bullet.BulletType.railgunBullet)
             {
-                createOnce = Random.Range(1, 4);
-                if (createOnce == 2)
+                hitChance = Random.Range(1, 4);
+                if (hitChance == 2)
                 {
                     ShieldHit(bullet.HitPoints);
                     GameObject hitPointObject = Instantiate(hitPoint, transform.position, transform.rotation);
@@ -128,8 +128,8 @@ public class Shield : MonoBehaviour
             }
             else if (bullet.bulletType == Bullet.BulletType.engineerBossBullet)
             {
-                createOnce = Random.Range(1, 10);
-                if (createOnce == 2)
+                hitChance = Random.Range(1, 10);
+                if (hitChance == 2)
                 {
                     ShieldHit(bullet.HitPoints);
                     GameObject hitPointObject = Instantiate(hitPoint, transform.position, transform.rotation);
@@ -139,8 +139,8 @@ public class Shield : MonoBehaviour
             }
             else if (bullet.bulletType == Bullet.BulletType.railgunBullet || bullet.bulletType == Bullet.BulletType.flameBullet)
             {
-                createOnce = Random.Range(1, 4);
-                if (createOnce == 2)
+                hitChance = Random.Range(1, 4);
+                if (hitChance == 2)
                 {
                     ShieldHit(bullet.HitPoints);
                     GameObject hitPointObject = Instantiate(hitPoint, transform.position, transform.rotation);
