@@ -440,10 +440,10 @@ public class Enemy : MonoBehaviour
                         myRB.AddForce((enemyAttackController.targetPlayer.position - movementPerSecond - transform.position) * -1f * enemySpeed);
                         nextTime = Time.time + .4f;
                     }
-                    bossGuns[0].gameObject.SetActive(true);
-                    bossGuns[1].gameObject.SetActive(false);
-                    bossGuns[2].gameObject.SetActive(false);
-                    bossGuns[3].gameObject.SetActive(false);
+                    bossGuns[0].SetActive(true);
+                    bossGuns[1].SetActive(false);
+                    bossGuns[2].SetActive(false);
+                    bossGuns[3].SetActive(false);
                 }
                 if (healthPoints < 1500)
                 {
@@ -576,7 +576,7 @@ public class Enemy : MonoBehaviour
 
                 player.hitPlayer(hitPoints);
                 GameObject hitPointClone = Instantiate(hitPoint, enemyAttackController.targetPlayer.position, enemyAttackController.targetPlayer.rotation);
-                GameObject bloodVFXClone = Instantiate(bloodVFX, enemyAttackController.targetPlayer.position, enemyAttackController.targetPlayer.rotation);
+                Instantiate(bloodVFX, enemyAttackController.targetPlayer.position, enemyAttackController.targetPlayer.rotation);
                 hitPointClone.GetComponentInChildren<TextMesh>().text = "-" + hitPoints.ToString();
             }
             else if(GlobalControl.control.playerInvincibleOn == true)
@@ -607,7 +607,7 @@ public class Enemy : MonoBehaviour
 
             companion.hitCompanion(hitPoints);
             GameObject hitPointClone = Instantiate(hitPoint, enemyAttackController.targetPlayer.position, enemyAttackController.targetPlayer.rotation);
-            GameObject bloodVFXClone = Instantiate(bloodVFX, enemyAttackController.targetPlayer.position, enemyAttackController.targetPlayer.rotation);
+            Instantiate(bloodVFX, enemyAttackController.targetPlayer.position, enemyAttackController.targetPlayer.rotation);
             hitPointClone.GetComponentInChildren<TextMesh>().text = "-" + hitPoints.ToString();
         }
         
@@ -628,7 +628,7 @@ public class Enemy : MonoBehaviour
                 {
                     EnemyHit(bullet.HitPoints);
                     GameObject hitPointClone = Instantiate(hitPoint, transform.position, transform.rotation);
-                    GameObject bloodVFXClone = Instantiate(bloodVFX, transform.position, transform.rotation);
+                    Instantiate(bloodVFX, transform.position, transform.rotation);
                     hitPointClone.GetComponentInChildren<TextMesh>().text = "-" + bullet.hitPoints.ToString();
                 }
                 Destroy(other.gameObject);
@@ -642,7 +642,7 @@ public class Enemy : MonoBehaviour
                 {
                     EnemyHit(bullet.HitPoints);
                     GameObject hitPointClone = Instantiate(hitPoint, transform.position, transform.rotation);
-                    GameObject bloodVFXClone = Instantiate(bloodVFX, transform.position, transform.rotation);
+                    Instantiate(bloodVFX, transform.position, transform.rotation);
                     hitPointClone.GetComponentInChildren<TextMesh>().text = "-" + bullet.hitPoints.ToString();
                 }
                 Destroy(other.gameObject);
@@ -653,7 +653,7 @@ public class Enemy : MonoBehaviour
                 {
                     EnemyHit(bullet.HitPoints);
                     GameObject hitPointClone = Instantiate(hitPoint, transform.position, transform.rotation);
-                    GameObject bloodVFXClone = Instantiate(bloodVFX, transform.position, transform.rotation);
+                    Instantiate(bloodVFX, transform.position, transform.rotation);
                     hitPointClone.GetComponentInChildren<TextMesh>().text = "-" + bullet.hitPoints.ToString();
                     // Beam bullets are not destroyed; disabling their collider stops the same beam
                     // from hitting again. Beams still hit invincible enemies without being
@@ -672,7 +672,7 @@ public class Enemy : MonoBehaviour
                 {
                     EnemyHit(bullet.HitPoints);
                     GameObject hitPointClone = Instantiate(hitPoint, transform.position, transform.rotation);
-                    GameObject bloodVFXClone = Instantiate(bloodVFX, transform.position, transform.rotation);
+                    Instantiate(bloodVFX, transform.position, transform.rotation);
                     hitPointClone.GetComponentInChildren<TextMesh>().text = "-" + bullet.hitPoints.ToString();
                 }
                 Destroy(other.gameObject);

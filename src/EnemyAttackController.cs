@@ -66,8 +66,7 @@ public class EnemyAttackController : MonoBehaviour
     void gunMoveInPlayerDir()
     {
         
-        Vector2 targetDir = (targetPlayer.position - transform.position).normalized;
-        Vector2 lookDir = targetDir;
+        Vector2 lookDir = (targetPlayer.position - transform.position).normalized;
         float angle;
 
         if (lookDir != Vector2.zero)

@@ -45,21 +45,21 @@ public class EnemyGun : MonoBehaviour
             gunAnim.Play("GunRecoil");
             if (gunType == GunType.shotGun)
             {
-                Rigidbody2D firstClone = (Rigidbody2D)Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
+                Rigidbody2D firstClone = Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
                 // All five bullets share position and rotation. bulletNumber 1 to 5 is the only
                 // thing that differs between them.
                 firstClone.GetComponent<Bullet>().bulletNumber = 1;
 
-                Rigidbody2D secondClone = (Rigidbody2D)Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
+                Rigidbody2D secondClone = Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
                 secondClone.GetComponent<Bullet>().bulletNumber = 2;
 
-                Rigidbody2D thirdClone = (Rigidbody2D)Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
+                Rigidbody2D thirdClone = Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
                 thirdClone.GetComponent<Bullet>().bulletNumber = 3;
 
-                Rigidbody2D fourthClone = (Rigidbody2D)Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
+                Rigidbody2D fourthClone = Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
                 fourthClone.GetComponent<Bullet>().bulletNumber = 4;
 
-                Rigidbody2D fifthClone = (Rigidbody2D)Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
+                Rigidbody2D fifthClone = Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
                 fifthClone.GetComponent<Bullet>().bulletNumber = 5;
 
                 // The sound goes to the first idle of the four enemy sources. If all four are
@@ -86,7 +86,7 @@ public class EnemyGun : MonoBehaviour
             // These are separate ifs, but gunType holds one value, so exactly one branch runs.
             if (gunType == GunType.gun)
             {
-                Rigidbody2D clone = (Rigidbody2D)Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
+                Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
                 if (SoundManager.instance.enemyEfxSource.isPlaying == false)
                 {
                     SoundManager.instance.RandomizeEnemySfx(enemyGunSound);
@@ -109,7 +109,7 @@ public class EnemyGun : MonoBehaviour
             {
                 // The laser is spawned as a GameObject and parented to the firing point, so it
                 // moves and turns with the gun.
-                GameObject clone = (GameObject)Instantiate(projectileRB.gameObject, bulletPoint.transform.position, bulletPoint.transform.rotation);
+                GameObject clone = Instantiate(projectileRB.gameObject, bulletPoint.transform.position, bulletPoint.transform.rotation);
                 clone.transform.parent = bulletPoint;
                 if (SoundManager.instance.enemyEfxSource.isPlaying == false)
                 {

@@ -85,7 +85,7 @@ public class Explotion : MonoBehaviour
 
                         item.GetComponent<Enemy>().EnemyHit(hitPoints);
                         GameObject hitPointGameObj = Instantiate(item.GetComponent<Enemy>().hitPoint, item.transform.position, item.transform.rotation);
-                        GameObject enemyBloodVFX = Instantiate(item.GetComponent<Enemy>().bloodVFX, item.transform.position, item.transform.rotation);
+                        Instantiate(item.GetComponent<Enemy>().bloodVFX, item.transform.position, item.transform.rotation);
                         hitPointGameObj.GetComponentInChildren<TextMesh>().text = "-" + hitPoints;
                     }
 

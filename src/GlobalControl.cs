@@ -184,7 +184,6 @@ public class GlobalControl : MonoBehaviour
     {
         BinaryFormatter bf = new BinaryFormatter();        
         FileStream file = File.Create(Application.persistentDataPath + "/gameSettings.dat");
-        FileStream file2 = file;
         PlayerData data = new PlayerData();
 
         data.xPoints = 9999999;
@@ -201,7 +200,7 @@ public class GlobalControl : MonoBehaviour
 		data.joystickStaysInFixedPosition = joystickStaysInFixedPosition;
         data.hardcoreON = hardcoreON;
 
-        bf.Serialize(file2, data);
+        bf.Serialize(file, data);
         file.Close();
     }
 

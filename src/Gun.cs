@@ -237,7 +237,7 @@ public class Gun : MonoBehaviour
 			if (gunType == GunType.laserGun)
 			{
                 SoundManager.instance.RandomizePlayerSfx(gunSound);
-                GameObject laserBeam = (GameObject)Instantiate (projectileRB.gameObject, bulletPoint.transform.position, bulletPoint.transform.rotation);
+                GameObject laserBeam = Instantiate (projectileRB.gameObject, bulletPoint.transform.position, bulletPoint.transform.rotation);
                 laserBeam.transform.parent = bulletPoint.transform;//laserBeam will always shoot from bulletPoint
 
                 gunDepreciation += 1;

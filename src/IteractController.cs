@@ -729,7 +729,7 @@ public class IteractController : MonoBehaviour
                         {
                             gun.gunDepreciation = 0;
 
-                            var text = Instantiate(player.gunFixedVFX, player.transform.position, player.transform.rotation);
+                            Instantiate(player.gunFixedVFX, player.transform.position, player.transform.rotation);
 
                             GetComponent<SpriteRenderer>().enabled = false;
                             GetComponent<IteractController>().enabled = false;
