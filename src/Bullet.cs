@@ -370,9 +370,9 @@ public class Bullet : MonoBehaviour
         }
         if (bulletType == BulletType.flameBullet) {
             // The flame leaves a residue scaled randomly between 0.5 and 1 on each axis.
-            GameObject pos = Instantiate(bulletVFX, transform.position, Quaternion.Euler(0f, 0f, 0f));
+            GameObject residue = Instantiate(bulletVFX, transform.position, Quaternion.Euler(0f, 0f, 0f));
             float minScale = 0.5f;
-            pos.transform.localScale = new Vector3(Random.Range(minScale, 1), Random.Range(minScale, 1), 1);
+            residue.transform.localScale = new Vector3(Random.Range(minScale, 1), Random.Range(minScale, 1), 1);
         }
 
     }

@@ -382,9 +382,9 @@ public class Companion : MonoBehaviour
                 if (compInvincible == false)
                 {
                     hitCompanion(bullet.HitPoints);
-                    GameObject hitPointText3 = Instantiate(hitPoint, transform.position, transform.rotation);
+                    GameObject hitPointText = Instantiate(hitPoint, transform.position, transform.rotation);
                     Instantiate(bloodVFX, transform.position, transform.rotation);
-                    hitPointText3.GetComponentInChildren<TextMesh>().text = "-" + bullet.hitPoints.ToString();
+                    hitPointText.GetComponentInChildren<TextMesh>().text = "-" + bullet.hitPoints.ToString();
                 }
                
 
@@ -401,9 +401,9 @@ public class Companion : MonoBehaviour
                     if (compInvincible == false)
                     {
                         hitCompanion(bullet.HitPoints);
-                        GameObject hitPointText3 = Instantiate(hitPoint, transform.position, transform.rotation);
+                        GameObject hitPointText = Instantiate(hitPoint, transform.position, transform.rotation);
                         Instantiate(bloodVFX, transform.position, transform.rotation);
-                        hitPointText3.GetComponentInChildren<TextMesh>().text = "-" + bullet.hitPoints.ToString();
+                        hitPointText.GetComponentInChildren<TextMesh>().text = "-" + bullet.hitPoints.ToString();
                     }
                     
                 }
@@ -414,9 +414,9 @@ public class Companion : MonoBehaviour
                 if (compInvincible == false)
                 {
                     hitCompanion(bullet.HitPoints);
-                    GameObject hitPointText3 = Instantiate(hitPoint, transform.position, transform.rotation);
+                    GameObject hitPointText = Instantiate(hitPoint, transform.position, transform.rotation);
                     Instantiate(bloodVFX, transform.position, transform.rotation);
-                    hitPointText3.GetComponentInChildren<TextMesh>().text = "-" + bullet.hitPoints.ToString();
+                    hitPointText.GetComponentInChildren<TextMesh>().text = "-" + bullet.hitPoints.ToString();
                     // The beam is not destroyed. Only its collider is switched off after the first
                     // hit, so it damages once and stays visible. While the ally is invincible the
                     // collider stays on, and the beam can re-trigger if it enters the trigger
@@ -433,9 +433,9 @@ public class Companion : MonoBehaviour
                     if (compInvincible == false)
                     {
                         hitCompanion(bullet.HitPoints);
-                        GameObject hitPointText2 = Instantiate(hitPoint, transform.position, transform.rotation);
+                        GameObject hitPointText = Instantiate(hitPoint, transform.position, transform.rotation);
                         Instantiate(bloodVFX, transform.position, transform.rotation);
-                        hitPointText2.GetComponentInChildren<TextMesh>().text = "-" + bullet.hitPoints.ToString();
+                        hitPointText.GetComponentInChildren<TextMesh>().text = "-" + bullet.hitPoints.ToString();
                     }
                     
                 }
@@ -456,9 +456,9 @@ public class Companion : MonoBehaviour
                         if (compInvincible == false)
                         {
                             hitCompanion(bullet.HitPoints);
-                            GameObject hitPointText3 = Instantiate(hitPoint, transform.position, transform.rotation);
+                            GameObject hitPointText = Instantiate(hitPoint, transform.position, transform.rotation);
                             Instantiate(bloodVFX, transform.position, transform.rotation);
-                            hitPointText3.GetComponentInChildren<TextMesh>().text = "-" + bullet.hitPoints.ToString();
+                            hitPointText.GetComponentInChildren<TextMesh>().text = "-" + bullet.hitPoints.ToString();
                         }
                         
                     }
@@ -471,9 +471,9 @@ public class Companion : MonoBehaviour
                 if (compInvincible == false)
                 {
                     hitCompanion(bullet.HitPoints);
-                    GameObject hitPointText4 = Instantiate(hitPoint, transform.position, transform.rotation);
+                    GameObject hitPointText = Instantiate(hitPoint, transform.position, transform.rotation);
                     Instantiate(bloodVFX, transform.position, transform.rotation);
-                    hitPointText4.GetComponentInChildren<TextMesh>().text = "-" + bullet.hitPoints.ToString();
+                    hitPointText.GetComponentInChildren<TextMesh>().text = "-" + bullet.hitPoints.ToString();
                 }
 
                 Destroy(other.gameObject);

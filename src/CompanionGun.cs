@@ -44,18 +44,18 @@ public class CompanionGun : MonoBehaviour
             if (gunType == GunType.shotGun)
             {
                 SoundManager.instance.RandomizeCompanionSfx(companionGunSound);
-                Rigidbody2D clone = Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
+                Rigidbody2D firstClone = Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
                 // All five pellets spawn with the same position and rotation, and only
                 // bulletNumber 1 to 5 tells them apart.
-                clone.GetComponent<Bullet>().bulletNumber = 1;
-                Rigidbody2D cloneClone = Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
-                cloneClone.GetComponent<Bullet>().bulletNumber = 2;
-                Rigidbody2D cloneCloneClone = Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
-                cloneCloneClone.GetComponent<Bullet>().bulletNumber = 3;
-                Rigidbody2D cloneCloneCloneClone = Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
-                cloneCloneCloneClone.GetComponent<Bullet>().bulletNumber = 4;
-                Rigidbody2D cloneCloneCloneCloneClone = Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
-                cloneCloneCloneCloneClone.GetComponent<Bullet>().bulletNumber = 5;
+                firstClone.GetComponent<Bullet>().bulletNumber = 1;
+                Rigidbody2D secondClone = Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
+                secondClone.GetComponent<Bullet>().bulletNumber = 2;
+                Rigidbody2D thirdClone = Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
+                thirdClone.GetComponent<Bullet>().bulletNumber = 3;
+                Rigidbody2D fourthClone = Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
+                fourthClone.GetComponent<Bullet>().bulletNumber = 4;
+                Rigidbody2D fifthClone = Instantiate(projectileRB, bulletPoint.transform.position, bulletPoint.transform.rotation);
+                fifthClone.GetComponent<Bullet>().bulletNumber = 5;
             }
 
             if (gunType == GunType.gun)

@@ -12,12 +12,12 @@ public class DragButton : MonoBehaviour, IDragHandler {
         options = FindObjectOfType<Options>();
     }
 
-    public virtual void OnDrag(PointerEventData evenData)
+    public virtual void OnDrag(PointerEventData eventData)
     {
         // Dragging does nothing unless customizeUI is set. The pointer's screen position is
         // applied directly.
         if (customizeUI) {
-            this.transform.position = evenData.position;
+            this.transform.position = eventData.position;
         }
     }
 }

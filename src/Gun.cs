@@ -26,7 +26,7 @@ public class Gun : MonoBehaviour
 	private Animator gunAnim;
 	public GameObject muzzle;
 	private SpriteRenderer bulletPointRenderer;
-	public GunIventoryImage gunInvevtorymage;
+	public GunIventoryImage gunInventoryImage;
 	
 	private PlayerController player;
 
@@ -255,10 +255,10 @@ public class Gun : MonoBehaviour
 	//gun initialization 
 	public void initializeGun()
 	{
-		gunInvevtorymage = FindObjectOfType<GunIventoryImage>();
-		if(gunInvevtorymage != null)
+		gunInventoryImage = FindObjectOfType<GunIventoryImage>();
+		if(gunInventoryImage != null)
 		{
-			gunInvevtorymage.GetComponent<Image>().sprite = gameObject.GetComponent<SpriteRenderer>().sprite;
+			gunInventoryImage.GetComponent<Image>().sprite = gameObject.GetComponent<SpriteRenderer>().sprite;
 		}
 	}
 }

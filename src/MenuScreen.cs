@@ -52,7 +52,7 @@ public class MenuScreen : MonoBehaviour
         else
         {
             buttonsBarContinue.SetActive(true);
-            StartCoroutine(WaitToActivate2());
+            StartCoroutine(WaitToActivateContinue());
         }
         appeared = false;
     }
@@ -146,7 +146,7 @@ public class MenuScreen : MonoBehaviour
         buttonsBarStartAnim.Play("PauseBtnMoveDown");
     }
 
-    IEnumerator WaitToActivate2()
+    IEnumerator WaitToActivateContinue()
     {
         yield return new WaitForSeconds(0.25f);
         buttonsBarContinue.SetActive(true);
