@@ -29,7 +29,7 @@ public class EnemyBossHealthBar : MonoBehaviour
         set
         {
             // Rescales health from 0..MaxValue to 0..1. For example, 300 of 1200 gives 0.25.
-            fillAmount = Map(value, 0, MaxValue, 0, 1); ;
+            fillAmount = Map(value, 0, MaxValue, 0, 1);
         }
     }
 

@@ -109,13 +109,13 @@ public class PauseScreen : MonoBehaviour {
 			if(PlayerPrefs.GetInt("removeControls") == 0){
 				joystickButtonImage.gameObject.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
 				fireButtonImage.GetComponent<Image>().enabled = true;
-				removeControlsButton.GetComponentInChildren<Text>().text = Locale.CurrentLanguageStrings["hidecontrols"].Replace("\\n", ""+'\n');;
+				removeControlsButton.GetComponentInChildren<Text>().text = Locale.CurrentLanguageStrings["hidecontrols"].Replace("\\n", ""+'\n');
 			}else if (PlayerPrefs.GetInt("removeControls") == 1){
 				// The joystick is hidden by scaling it to zero, while the fire button is hidden by
 				// disabling only its Image.
 				joystickButtonImage.gameObject.GetComponent<RectTransform>().localScale = new Vector3(0,0,0);
 				fireButtonImage.GetComponent<Image>().enabled = false;
-				removeControlsButton.GetComponentInChildren<Text>().text = Locale.CurrentLanguageStrings["unhidecontrols"].Replace("\\n", ""+'\n');;
+				removeControlsButton.GetComponentInChildren<Text>().text = Locale.CurrentLanguageStrings["unhidecontrols"].Replace("\\n", ""+'\n');
 			}
 		}
 
@@ -595,8 +595,8 @@ public class PauseScreen : MonoBehaviour {
 		SoundManager.instance.RandomizeSfx(new AudioClip[] {buttonSound});
 		joystickButtonImage.gameObject.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
 		fireButtonImage.GetComponent<Image>().enabled = true;
-		removeControlsButton.GetComponentInChildren<Text>().text = Locale.CurrentLanguageStrings["hidecontrols"].Replace("\\n", ""+'\n');;
-		pinJoytstickButton.GetComponentInChildren<Text>().text = Locale.CurrentLanguageStrings["joystickUnpined"].Replace("\\n", ""+'\n');;
+		removeControlsButton.GetComponentInChildren<Text>().text = Locale.CurrentLanguageStrings["hidecontrols"].Replace("\\n", ""+'\n');
+		pinJoytstickButton.GetComponentInChildren<Text>().text = Locale.CurrentLanguageStrings["joystickUnpined"].Replace("\\n", ""+'\n');
 
 		fireButtonImage.GetComponent<RectTransform>().position = new Vector3(PlayerPrefs.GetFloat("initFirPosX"),PlayerPrefs.GetFloat("initFirPosY"),0);
 		joystickButtonImage.GetComponent<RectTransform>().position = new Vector3(PlayerPrefs.GetFloat("initJoyPosX"),PlayerPrefs.GetFloat("initJoyPosY"),0);
@@ -631,11 +631,11 @@ public class PauseScreen : MonoBehaviour {
 		SoundManager.instance.RandomizeSfx(new AudioClip[] {buttonSound});
 		// Flips between 0 (unpinned) and 1 (pinned). Any other stored value does nothing.
 		if (PlayerPrefs.GetInt("pinJoystick") == 0){
-			pinJoytstickButton.GetComponentInChildren<Text>().text = Locale.CurrentLanguageStrings["joystickPined"].Replace("\\n", ""+'\n');;
+			pinJoytstickButton.GetComponentInChildren<Text>().text = Locale.CurrentLanguageStrings["joystickPined"].Replace("\\n", ""+'\n');
 			PlayerPrefs.SetInt("pinJoystick",1);
 			PlayerPrefs.Save();
 		}else if (PlayerPrefs.GetInt("pinJoystick") == 1){
-			pinJoytstickButton.GetComponentInChildren<Text>().text = Locale.CurrentLanguageStrings["joystickUnpined"].Replace("\\n", ""+'\n');;
+			pinJoytstickButton.GetComponentInChildren<Text>().text = Locale.CurrentLanguageStrings["joystickUnpined"].Replace("\\n", ""+'\n');
 			PlayerPrefs.SetInt("pinJoystick",0);
 			PlayerPrefs.Save();
 		}

@@ -113,7 +113,6 @@ public class Shield : MonoBehaviour
                 GameObject hitPointObject = Instantiate(hitPoint, transform.position, transform.rotation);
                 hitPointObject.GetComponentInChildren<TextMesh>().text = "-" + bullet.hitPoints.ToString();
                 Destroy(other.gameObject);
-                Destroy(other.gameObject);
             }
             else if (bullet.bulletType == Bullet.BulletType.railgunBullet)
             {
