@@ -54,8 +54,8 @@ public class LevelManager : MonoBehaviour
     public bool addHP;
     public bool addXP;
     /// <summary>
-    /// Update copies this into Application.targetFrameRate whenever the two differ, so the 30 set
-    /// in Start holds only until the first frame. Change this field, not the value in Start.
+    /// Start applies this to Application.targetFrameRate, and Update copies it again whenever the
+    /// two differ.
     /// </summary>
     public int targetFrameRate = 30;
     private void Awake()
@@ -94,7 +94,7 @@ public class LevelManager : MonoBehaviour
             SoundManager.instance.menuMusicSource.clip = SoundManager.instance.ambientSound; // change the audio clip
             SoundManager.instance.menuMusicSource.Play(); // start playing the new music
         }
-        Application.targetFrameRate = 30;
+        Application.targetFrameRate = targetFrameRate;
         // vSyncCount must be 0 or Unity ignores targetFrameRate.
         QualitySettings.vSyncCount =0;
         blackScreen.Play("BlackScrFadeOut");
