@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using Localization;
 using Xunit;
 
-// Issue 4: the console host, driven as a player types at it, read from what it prints.
+// The console host, driven as a player types at it, read from what it prints.
 public class HostTests : GameTest
 {
 	static void Session(params string[] lines)

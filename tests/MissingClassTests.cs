@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 3: the game's own classes (Locale, AttackController, InventoryManager, LeftJoystick, Boss)
+// The game's own classes (Locale, AttackController, InventoryManager, LeftJoystick, Boss)
 // at work through the first commit's scripts in the host's scenes.
 public class MissingClassTests : GameTest
 {
